@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace BridaTor
+{
+	public abstract class ItemBase : MonoBehaviour 
+	{
+
+
+		public virtual void InitManager (object o)
+		{
+
+		}	
+
+	}
+
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class scoreItem : MonoBehaviour
+{
+
+    public GameObject m_scorePref;
+
+    /// <summary>
+    /// 初始化分数
+    /// </summary>
+    /// <param name="score"></param>
+    public void InitScores(int score)
+    {
+        for (int i = transform.childCount - 1; i >= 0; i--)
+        {
+            if (transform.GetChild(i).gameObject.activeSelf)
+            {
+                Destroy(transform.GetChild(i).gameObject);
+            }
+        }
+
+        List<int> gemList = new List<int>();
+        if (score <= 0)
+        {
+            gemList.Add(0);
+        }
+        while (score > 0)
+        {
+            int num = score % 10;
+            gemList.Add(num);
+            score /= 10;
+        }
+        gemList.Reverse();
+        for (int j = 0; j < gemList.Count; j++)
+        {
+            GameObject scoreItemObj = Instantiate(m_scorePref);
+            scoreItemObj.SetActive(true);
+            scoreItemObj.transform.SetParent(transform);
+            scoreItemObj.GetComponent<RectTransform>().localScale = Vector3.one;
+            scoreItemObj.transform.localPosition = Vector3.zero;
+            scoreItemObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("ui/Sprites/num/JM_fenshu" + gemList[j]);
+        }
+    }
+
+    
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CarName
+{
+    public class GameTimeCountDown : MonoBehaviour {
+    }
+}

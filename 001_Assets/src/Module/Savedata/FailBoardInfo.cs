@@ -1,0 +1,9 @@
+public class FailBoardInfo
+{
+    public int levelID;
+    public string info;
+    public FailBoardInfo()
+    {
+
+    }
+}
