@@ -56,6 +56,7 @@ class LogReport
         m_address = address;
         m_port = port;
         Thread t =  new Thread(Run);
+        t.IsBackground = true;
         t.Start();
     }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using LogWrapper;
 
 public class TextImageCreater : MonoBehaviour {
     public const char PHOTO_START_MARK = '(';

@@ -63,7 +63,7 @@ public class NeedleGrid : MonoBehaviour
                 BabyGrid.instance.ChangeBabyBad();
                 BabyGrid.instance.InjectionEvent(-3);
             }
-            if (m_NeedleType == NeedleType.GoodNneedle)
+            if (m_NeedleType == NeedleType.GoodNeedle)
             {
                 BabyGrid.instance.ChangeBabyGood();
                 BabyGrid.instance.InjectionEvent(10);

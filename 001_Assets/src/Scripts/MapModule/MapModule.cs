@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LogWrapper;
 using System.Xml;
 using System.Linq;
 /// <summary>

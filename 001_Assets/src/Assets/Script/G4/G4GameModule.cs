@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
-using LITJson;
 
 public delegate void G4RoundFinishHangle(G4RoundInfo roundInfo,bool isFinish);
 public delegate void G4WaveFinishHangle(int Wave);

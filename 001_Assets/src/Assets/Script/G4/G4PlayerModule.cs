@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
-using LITJson;
 using System.IO;
 
 public class G4AnimData

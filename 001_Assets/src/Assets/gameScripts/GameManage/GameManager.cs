@@ -1,5 +1,4 @@
 using UnityEngine;
-using LogSystem;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// GameMagager

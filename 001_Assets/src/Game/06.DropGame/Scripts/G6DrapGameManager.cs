@@ -95,8 +95,8 @@ namespace DropGame
         private void ShowScoreBoardWindow(bool _isSuccess)
         {
             ScoreBoardWindow _scoreBoardWindow = m_G6DrapUIManager.m_ScoreBoardWindow.GetComponent<ScoreBoardWindow>();
-            _scoreBoardWindow.Init(m_G6DrapControllerManager.m_GameScore, _isSuccess, m_IsContinue,
-                m_GameLevelInfo.m_DifficultID, m_GameLevelInfo.m_TotalScore, m_GameLevelInfo.m_AreaID, m_GameLevelInfo.m_LevelID);
+            _scoreBoardWindow.Init(m_G6DrapControllerManager.m_GameScore, 0, 0, _isSuccess, m_IsContinue,
+                m_GameLevelInfo.m_DifficultID, m_GameLevelInfo.m_TotalScore, LevelType.GARBAGE, m_GameLevelInfo.m_AreaID, m_GameLevelInfo.m_LevelID);
             m_G6DrapUIManager.m_ScoreBoardWindow.SetActive(true);
         }
 

@@ -9,7 +9,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
-using DG.Tweening;
 
 namespace CarName
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine.UI;
 /*
  * 玩法6 主UI控制类

@@ -1,24 +1,17 @@
-public delegate void G4WaveFinishHangle(int totalWave);
-public delegate void G4RoundFinishHangle(G4RoundInfo roundInfo, bool finish);
 public delegate void ClickItem(AchievementInfo currentInfo);
 public delegate void AudioControllerHangle(float valume);
 public delegate void G4GameHandler();
-public delegate void G4ChangeStateHangle();
-public delegate void G4ScoreHangle(int score);
 public delegate void CarGameHandler();
 public delegate void ChangeStateHangle();
 public delegate void SetWindowHangle(int second);
 public delegate void GamePause();
 public delegate void GameContinue();
-public delegate void ContinueG6GameEvent();
 public delegate void ContinueG7GameEvent();
-public delegate void InjectionEvent(int _score);
 public delegate void OnCallBackHandle();
 public delegate void ContinueDropGameEvent();
 public delegate void OnHitHangle(int hitnum);
 public delegate void ClickButton(object o);
 public delegate float ReturnRecordTimeHandle();
-public delegate void CountDownHandler();
 public delegate void ImageWave(UnityEngine.GameObject _obj);
 public delegate void ImageZoomUp(UnityEngine.Transform _tar);
 public delegate void ImageZoomOut(UnityEngine.Transform _tar);
@@ -34,4 +27,6 @@ public enum ImageType
     GarbagePos,
     GarbageButton,
     GarbageNone,
+    RubberImage,
+    LidImage,
 };

@@ -46,16 +46,6 @@ public enum G1PlayerAnim
     actionNum,
 };
 
-public enum G4AnimType
-{
-    idleAction,
-    ReadyAction,
-    RealAction_01,
-    RealAction_02,
-    RealAction_03,
-    actionNum,
-}
-
 public enum MoveDisType
 {
     right,

@@ -25,7 +25,7 @@ namespace CarName
 
     public enum CarTransition
     {
-        NullTransition,          // Use this transition to represent a non-existing transition in your system
+        NullStateTransition,        // Use this transition to represent a non-existing transition in your system
         ThreePres,              // 变成轻微
         FivePress,             // 变成中等
         EightPress,             // 变成重度 - 黑烟

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using JalnovexXml;
 using UnityEngine;
 
 public class DropGameModule : GameModule

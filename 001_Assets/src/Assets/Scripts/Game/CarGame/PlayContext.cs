@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using LogWrapper;
 namespace CarName
 {
     public class PlayerContext : MonoBehaviour

@@ -1,4 +1,3 @@
-using Daily;
 using System.Collections.Generic;
 using UnityEngine;
 
