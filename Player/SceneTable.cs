@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Player
 {
-    public static class SceneTable
+    public static partial class SceneTable
     {
         public static void Register()
         {
@@ -94,6 +94,49 @@ namespace Player
             MainSetWindow set = Window<MainSetWindow>(canvas, UIName.MainSetWindow);
             set.m_sourceController = AudioSwitch("m_sourceController", set.transform);
             set.m_bgmController = AudioSwitch("m_bgmController", set.transform);
+
+            // 注册：账号密码，然后选头像
+            SignUpWindow signUp = Window<SignUpWindow>(canvas, UIName.SignUpWindow);
+            signUp.m_signInPanel = Obj("m_signInPanel", signUp.transform);
+            signUp.m_accountInput = Add<InputField>("m_accountInput", signUp.m_signInPanel.transform);
+            signUp.m_passwordInput = Add<InputField>("m_passwordInput", signUp.m_signInPanel.transform);
+            signUp.m_confirmPasswordInput = Add<InputField>("m_confirmPasswordInput", signUp.m_signInPanel.transform);
+            signUp.m_joinInButton = Btn("m_joinInButton", signUp.m_signInPanel.transform);
+            signUp.m_tipText = Add<Text>("m_tipText", signUp.m_signInPanel.transform);
+            signUp.m_headIconPanel = Obj("m_headIconPanel", signUp.transform, typeof(CanvasGroup));
+            signUp.m_infinityPackgeTool = Add<InfinityPackgeTool>("m_infinityPackgeTool", signUp.m_headIconPanel.transform);
+            signUp.m_infinityPackgeTool.m_item = Resources.Load<GameObject>("Prefabs/ui/HeadIconItem");
+            signUp.m_headIconImage = Add<Image>("m_headIconImage", signUp.m_headIconPanel.transform);
+            signUp.m_confirmButton = Btn("m_confirmButton", signUp.m_headIconPanel.transform);
+
+            BuildMapWindows(canvas);
+            BuildAchievementWindows(canvas);
+            login.transform.SetAsLastSibling();
+            Obj("CanvasTarget", canvas, typeof(CanvasTarget));
+        }
+
+        /// <summary>Star map and level list (the windows the main menu opens to play).</summary>
+        static void BuildMapWindows(Transform canvas)
+        {
+            MapWinodw map = Window<MapWinodw>(canvas, UIName.MapWindow);
+            map.m_CloudGrid = Add<CloudGrid>("m_CloudGrid", map.transform);
+            for (int i = 1; i <= 2; i++) map.m_CloudGrid.m_CloudOnce.Add(Add<CloudOnce>("Cloud" + i, map.m_CloudGrid.transform));
+            SeleteLevelWindow levels = Window<SeleteLevelWindow>(canvas, UIName.SeleteWindow);
+            levels.difficultSpt = new[] { Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_0"), Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_1"), Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_2") };
+            levels.m_seletItem = Resources.Load<GameObject>("Prefabs/ui/SeleteItem");
+        }
+
+        /// <summary>Achievements and their detail.</summary>
+        static void BuildAchievementWindows(Transform canvas)
+        {
+            AchievementWindow achievements = Window<AchievementWindow>(canvas, UIName.AchievementWindow);
+            achievements.m_pageItemCount = 4;
+            achievements.m_packgeTool = Add<InfinityPackgeTool>("m_packgeTool", achievements.transform);
+            achievements.m_packgeTool.m_item = Resources.Load<GameObject>("Prefabs/ui/AchievementItemGroup");
+            achievements.m_pageTool = Add<ScrollPageTool>("m_pageTool", achievements.transform);
+            achievements.m_pageTool.m_leftButton = achievements.LeftButton = Btn("LeftButton", achievements.transform);
+            achievements.m_pageTool.m_rightButton = achievements.RightButton = Btn("RightButton", achievements.transform);
+            Window<IntroduceWindow>(canvas, UIName.IntroduceWindow);
         }
 
         static AudioController AudioSwitch(string name, Transform parent)

@@ -389,8 +389,13 @@ namespace UnityEngine
             if (!(c is MonoBehaviour) || c.GetType().Assembly == typeof(Engine).Assembly) return;
             foreach (FieldInfo f in ProjectFields(c.GetType()).Where(IsSerialized))
             {
-                if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || f.GetValue(c) != null) continue;
+                if (f.GetValue(c) != null) continue;
                 Type t = f.FieldType;
+                // Unity's serializer never leaves a string, list or array field null
+                if (t == typeof(string)) { f.SetValue(c, ""); continue; }
+                if (t.IsArray) { f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0)); continue; }
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(t)); continue; }
+                if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract) continue;
                 object value;
                 if (typeof(Component).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly
                     && FindObjects(t, true).FirstOrDefault() is Object existing) value = existing;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,12 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Engine.ThrowOnScriptErrors = true;
+            // a fresh program: the game's static state starts over
+            Consts.IS_MAPTYPE = false;
+            Consts.IS_GAME = false;
+            Consts.IS_FIRST_GAME = true;
+            DontDestroyThis.Instance = null;
+            typeof(SoundManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host = new Host(Output);
         }
 
@@ -28,6 +35,17 @@ namespace Game.Tests
         }
 
         protected string Show() => Host.Show();
+
+        /// <summary>Writes a save file before the game starts, as an earlier run would have left it.</summary>
+        protected void Save(string name, string xml)
+        {
+            Directory.CreateDirectory(DataDir);
+            File.WriteAllText(Path.Combine(DataDir, name + ".xml"), xml);
+        }
+
+        protected string Saved(string name) => File.ReadAllText(Path.Combine(DataDir, name + ".xml"));
+
+        protected static bool Active(string name) => Engine.FindByName(name, false) != null;
 
         protected static T Find<T>(string name) where T : Component
         {

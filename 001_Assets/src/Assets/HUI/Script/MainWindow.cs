@@ -45,6 +45,10 @@ public class MainWindow : UIWindow
         {
             Instantiate(dontDestroyObj).gameObject.SetActive(true);
         }
+        if (GetModule<PlayerInfoModule>().m_isNeedShowSignIn)
+        {
+            DisplayWindow(UIName.SignUpWindow, null);
+        }
     }
 
     public void InitMainWindow()

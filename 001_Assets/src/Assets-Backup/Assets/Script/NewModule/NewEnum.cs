@@ -198,7 +198,8 @@ public enum UIName
     MapWindow,
     StarWindow,
     ScoreBoardWindow,
-    IntroductionWindow
+    IntroductionWindow,
+    SignUpWindow
 }
 
 public enum AnchorPresets
