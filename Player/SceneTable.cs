@@ -115,30 +115,6 @@ namespace Player
             Obj("CanvasTarget", canvas, typeof(CanvasTarget));
         }
 
-        /// <summary>Star map and level list (the windows the main menu opens to play).</summary>
-        static void BuildMapWindows(Transform canvas)
-        {
-            MapWinodw map = Window<MapWinodw>(canvas, UIName.MapWindow);
-            map.m_CloudGrid = Add<CloudGrid>("m_CloudGrid", map.transform);
-            for (int i = 1; i <= 2; i++) map.m_CloudGrid.m_CloudOnce.Add(Add<CloudOnce>("Cloud" + i, map.m_CloudGrid.transform));
-            SeleteLevelWindow levels = Window<SeleteLevelWindow>(canvas, UIName.SeleteWindow);
-            levels.difficultSpt = new[] { Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_0"), Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_1"), Resources.Load<Sprite>("ui/Sprites/SeleteLevel/difficult_2") };
-            levels.m_seletItem = Resources.Load<GameObject>("Prefabs/ui/SeleteItem");
-        }
-
-        /// <summary>Achievements and their detail.</summary>
-        static void BuildAchievementWindows(Transform canvas)
-        {
-            AchievementWindow achievements = Window<AchievementWindow>(canvas, UIName.AchievementWindow);
-            achievements.m_pageItemCount = 4;
-            achievements.m_packgeTool = Add<InfinityPackgeTool>("m_packgeTool", achievements.transform);
-            achievements.m_packgeTool.m_item = Resources.Load<GameObject>("Prefabs/ui/AchievementItemGroup");
-            achievements.m_pageTool = Add<ScrollPageTool>("m_pageTool", achievements.transform);
-            achievements.m_pageTool.m_leftButton = achievements.LeftButton = Btn("LeftButton", achievements.transform);
-            achievements.m_pageTool.m_rightButton = achievements.RightButton = Btn("RightButton", achievements.transform);
-            Window<IntroduceWindow>(canvas, UIName.IntroduceWindow);
-        }
-
         static AudioController AudioSwitch(string name, Transform parent)
         {
             AudioController audio = Add<AudioController>(name, parent);

@@ -43,18 +43,17 @@ namespace UnityEngine
         // ---------------------------------------------------------------- scenes
         internal static void RequestScene(string name, AsyncOperation op)
         {
-            if (!s_scenes.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it is not in the scene table");
             s_pendingScene = name; s_pendingOp = op;
         }
 
         /// <summary>Loads a scene now: destroys every root not kept by DontDestroyOnLoad, then builds and wakes the new one.</summary>
+        /// <summary>A scene that the table does not hold yet loads empty, under its name.</summary>
         public static void LoadScene(string name)
         {
-            if (!s_scenes.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it is not in the scene table");
             foreach (GameObject go in s_roots.ToList()) if (!go.m_dontDestroy) DestroyNow(go);
             s_activeScene = name;
             s_building++;
-            try { s_scenes[name](); }
+            try { if (s_scenes.TryGetValue(name, out Action build)) build(); else Debug.LogWarning("Scene '" + name + "' is not in the scene table yet: it loads empty"); }
             finally { s_building--; }
             foreach (GameObject root in s_roots.ToList()) FillAll(root);
             foreach (GameObject root in s_roots.ToList()) if (root.activeInHierarchy) Activate(root);
