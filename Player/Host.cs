@@ -47,7 +47,8 @@ namespace Player
 
         GameObject Find(string name)
         {
-            GameObject go = Engine.FindByName(name, false);
+            string[] at = name.Split('#'); // NAME#N: the N-th active object of that name, in the order show lists them
+            GameObject go = Engine.FindByName(at[0], false, at.Length > 1 && int.TryParse(at[1], out int n) ? n : 1);
             if (go == null) m_out.WriteLine("no active object " + name);
             return go;
         }

@@ -150,8 +150,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (s_building > 0 || !c.gameObject.m_inScene && c.gameObject.transform.root.gameObject == c.gameObject && !c.gameObject.m_inScene) return;
-            if (!c.gameObject.transform.root.gameObject.m_inScene) return;
+            if (s_building > 0 || !c.gameObject.transform.root.gameObject.m_inScene) return;
             Fill(c);
             if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb);
         }
@@ -335,8 +334,8 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>Finds an active object by name, or by path "A/B/C" (the end of its path in the tree).</summary>
-        public static GameObject FindByName(string path, bool includeInactive)
+        /// <summary>Finds an active object by name, or by path "A/B/C" (the end of its path in the tree); the nth of them in tree order.</summary>
+        public static GameObject FindByName(string path, bool includeInactive, int nth = 1)
         {
             string[] parts = path.Trim('/').Split('/');
             GameObject found = null;
@@ -350,7 +349,7 @@ namespace UnityEngine
                         t = t.parent;
                         if (t == null || t.name != parts[i]) return;
                     }
-                    found = go;
+                    if (--nth == 0) found = go;
                 });
             return found;
         }

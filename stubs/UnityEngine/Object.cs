@@ -267,7 +267,7 @@ namespace UnityEngine
         {
             while (gameObject.m_blank && index >= m_children.Count)
             {
-                var child = Engine.NewBlank(name + "_" + m_children.Count, !gameObject.m_inScene && m_parent == null ? false : gameObject.m_inScene);
+                var child = Engine.NewBlank(name + "_" + m_children.Count, gameObject.m_inScene);
                 child.transform.SetParent(this, false);
             }
             return m_children[index];

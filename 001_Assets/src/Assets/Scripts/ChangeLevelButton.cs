@@ -44,6 +44,7 @@ public class ChangeLevelButton : MonoBehaviour
         gameName.text = m_levelInfo.levelName;
         gameInfo.text = m_levelInfo.gameInfo;
         sceneName = m_levelInfo.sceneName;
+        vipIcon.gameObject.SetActive(m_levelInfo.vipIcon);
     }
 
     /// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// 加载界面：切换到关卡场景时显示
+/// </summary>
+public class LoadingWindow : UIWindow
+{
+}
