@@ -73,6 +73,8 @@ namespace Player
                 else if (c is Image image && image.sprite != null) sb.Append(" <").Append(image.sprite.name).Append('>');
                 else if (c is Slider slider) sb.Append(" slider=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
                 else if (c is CanvasGroup group) sb.Append(" alpha=").Append(group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
+                else if (c is Renderer r && r.material.mainTexture != null) sb.Append(" <").Append(r.material.mainTexture.name).Append('>');
+                else if (c is Collider box) sb.Append(" at ").Append(Mathf.RoundToInt(box.transform.position.x)).Append(',').Append(Mathf.RoundToInt(box.transform.position.y));
                 else if (c is Button button) sb.Append(button.interactable && button.enabled ? " [button]" : " [button off]");
             }
             sb.AppendLine();

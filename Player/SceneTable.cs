@@ -13,7 +13,22 @@ namespace Player
         public static void Register()
         {
             Engine.RegisterScene("main", BuildMain);
+            RegisterGame01();
+            RegisterGame02();
+            RegisterGame03();
+            RegisterGame04();
+            RegisterGame05();
+            RegisterGame06();
+            RegisterGame07();
         }
+
+        // each mini-game's scene registers itself in its own file
+        static partial void RegisterGame02();
+        static partial void RegisterGame03();
+        static partial void RegisterGame04();
+        static partial void RegisterGame05();
+        static partial void RegisterGame06();
+        static partial void RegisterGame07();
 
         /// <summary>A new game object under the parent (a root when null), with these components.</summary>
         static GameObject Obj(string name, Transform parent, params Type[] components)

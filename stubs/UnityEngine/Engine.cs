@@ -155,6 +155,17 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb);
         }
 
+        /// <summary>Like Unity, a script without a parameterless constructor is made without running its own constructor (nor its field initializers).</summary>
+        internal static Component NewComponent(Type type)
+        {
+            Type t = type;
+            while (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) t = t.BaseType;
+            if (t == type) return (Component)Activator.CreateInstance(type, true);
+            object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c, null);
+            return (Component)c;
+        }
+
         static void Wake(MonoBehaviour mb)
         {
             if (!mb.m_awoken) { mb.m_awoken = true; Call(mb, "Awake"); }
@@ -453,7 +464,7 @@ namespace UnityEngine
             foreach (Component c in source.m_components)
             {
                 if (c is Transform) continue;
-                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                var nc = NewComponent(c.GetType());
                 nc.m_gameObject = go;
                 go.m_components.Add(nc);
                 map[c] = nc;

@@ -98,7 +98,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return m_transform;
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = Engine.NewComponent(type);
             c.m_gameObject = this;
             m_components.Add(c);
             Engine.ComponentAdded(c);
@@ -288,7 +288,8 @@ namespace UnityEngine
         public void SetAsFirstSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Insert(0, this); } }
         public void SetSiblingIndex(int i) { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Insert(Mathf.Clamp(i, 0, m_parent.m_children.Count), this); } }
         public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-        public void Translate(Vector3 v) { localPosition += v; }
+        /// <summary>Moves along the object's own axes (turned about z: the stand-in keeps rotations as Euler angles).</summary>
+        public void Translate(Vector3 v) { float a = rotation.eulerAngles.z * Mathf.PI / 180; localPosition += new Vector3(v.x * Mathf.Cos(a) - v.y * Mathf.Sin(a), v.x * Mathf.Sin(a) + v.y * Mathf.Cos(a), v.z); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 e) { localRotation = Quaternion.Euler(localRotation.eulerAngles + e); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }

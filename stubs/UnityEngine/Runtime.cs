@@ -75,6 +75,7 @@ namespace UnityEngine
         public bool isTrigger { get; set; } = true;
         internal virtual Vector2 BoxSize => Vector2.zero;
         internal virtual Vector2 BoxCenter => Vector2.zero;
+        internal virtual float BoxDepth => float.PositiveInfinity; // a 2D collider has no depth
         internal bool Contains(Vector2 p)
         {
             Vector2 c = (Vector2)transform.position + BoxCenter, s = BoxSize;
@@ -83,7 +84,8 @@ namespace UnityEngine
         internal bool Overlaps(Collider o)
         {
             Vector2 a = (Vector2)transform.position + BoxCenter, b = (Vector2)o.transform.position + o.BoxCenter;
-            return Math.Abs(a.x - b.x) * 2 < BoxSize.x + o.BoxSize.x && Math.Abs(a.y - b.y) * 2 < BoxSize.y + o.BoxSize.y;
+            return Math.Abs(a.x - b.x) * 2 < BoxSize.x + o.BoxSize.x && Math.Abs(a.y - b.y) * 2 < BoxSize.y + o.BoxSize.y
+                && Math.Abs(transform.position.z - o.transform.position.z) * 2 <= BoxDepth + o.BoxDepth;
         }
     }
     public class BoxCollider : Collider
@@ -92,6 +94,7 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         internal override Vector2 BoxSize => size;
         internal override Vector2 BoxCenter => center;
+        internal override float BoxDepth => size.z;
     }
     public class Collider2D : Collider { }
     public class BoxCollider2D : Collider2D
@@ -110,19 +113,21 @@ namespace UnityEngine
 
         static List<Collider> Active() => Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
 
-        /// <summary>Hits the active collider whose box holds the ray's point (the last one in the tree: drawn on top).</summary>
+        /// <summary>Hits the nearest active collider in front of the ray's origin (greater z) whose box holds the ray's x,y
+        /// (on a tie, the last one in the tree: drawn on top); like Unity, not one at the origin's own z, where the ray starts.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.MaxValue);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, -1);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
             hit = default(RaycastHit);
-            Collider c = Active().Where(x => !(x is Collider2D) && x.Contains(ray.origin)).LastOrDefault();
+            List<Collider> hits = Active().Where(x => !(x is Collider2D) && x.Contains(ray.origin) && x.transform.position.z > ray.origin.z).ToList();
+            Collider c = hits.LastOrDefault(x => hits.All(o => o.transform.position.z >= x.transform.position.z));
             if (c == null) return false;
             hit = new RaycastHit { collider = c, point = new Vector3(ray.origin.x, ray.origin.y, c.transform.position.z) };
             return true;
         }
 
-        /// <summary>Sends OnTriggerEnter/Exit (and the 2D forms) when two active colliders' boxes start or stop overlapping.</summary>
+        /// <summary>Sends OnTriggerEnter/Exit (and the 2D forms) when two active colliders' boxes start or stop overlapping (a BoxCollider's in z too, by size.z).</summary>
         internal static void Step()
         {
             List<Collider> all = Active();

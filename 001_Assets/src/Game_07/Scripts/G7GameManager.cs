@@ -204,6 +204,8 @@ public class G7GameManager : MonoBehaviour {
 
         m_G4GameCountDown.isCountDown = true;
         Time.timeScale = 1f;
+        GameContinue();
+        StartCreateNeedeeGroup();
     }
 
 
@@ -234,7 +236,7 @@ public class G7GameManager : MonoBehaviour {
         {
             // 进入下一关
             _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
+            m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelModule.GetCurrentLevelData.levelID);
             m_GameLevelInfo = m_GameLevelModule.getCurrentGameInfo();
 
             ShowScoreBoardWindow(true);
@@ -263,6 +265,8 @@ public class G7GameManager : MonoBehaviour {
     private void ShowScoreBoardWindow(bool _isSuccess)
     {
         ScoreBoardWindow _scoreBoardWindow = m_G7UIManager.m_ScoreBoardWindow.GetComponent<ScoreBoardWindow>();
+        DifficultInfo _info = m_GameLevelModule.GetDifficultInfo();
+        _scoreBoardWindow.Init(m_G7GameController.m_GameScore, _info.m_DifficultScoreList[1], _info.m_DifficultScoreList[2], _isSuccess, m_IsContinue, m_GameLevelInfo.level, m_GameLevelInfo.score, LevelType.CINEMA, _info.m_AreaID, _info.m_LevelID);
         m_G7UIManager.m_ScoreBoardWindow.SetActive(true);
     }
 }

@@ -25,7 +25,7 @@ public class NeedleGrid : MonoBehaviour
     /// <summary>
     /// 针头图片
     /// </summary>
-    public Texture m_NeedleTextutr = new Texture();
+    public Texture m_NeedleTextutr;
 
     private bool m_IsCanDestroy;
 

@@ -12,6 +12,7 @@ public class G4LevelBtn : MonoBehaviour
 
     private LevelMenuInfo m_levelMenuInfo;
     private DifficultInfo m_DifficultInfo;
+    private GameLevelInfo m_GameLevelInfo;
 
     private GameLevelModule gameLevelModule;
     public LevelType m_LevelType;
@@ -21,6 +22,7 @@ public class G4LevelBtn : MonoBehaviour
         gameLevelModule = GameModuleManager.getInstance().GetModule<GameLevelModule>();
         m_levelMenuInfo = levelMenuInfo;
         m_DifficultInfo = _difficultInfo;
+        m_GameLevelInfo = gameLevelInfo;
         gameLevelModule.SetCurrentLevelInfo(m_levelMenuInfo.levelID);
         if (m_DifficultInfo != null)
         {
@@ -64,7 +66,7 @@ public class G4LevelBtn : MonoBehaviour
             return;
         }
 
-        gameLevelModule.SetCurrentGameInfo(0,m_DifficultInfo,null,m_levelMenuInfo.levelID, m_LevelType);
+        gameLevelModule.SetCurrentGameInfo(0,m_DifficultInfo,m_GameLevelInfo,m_levelMenuInfo.levelID, m_LevelType);
         GameManager.GetManager().GetUIWindowManager().DisplayWindow(UIName.LoadingWindow, null);
         GameManager.GetManager().getSceneManager().ChangeScene(m_levelMenuInfo.levelID, m_levelMenuInfo.sceneName);
     }

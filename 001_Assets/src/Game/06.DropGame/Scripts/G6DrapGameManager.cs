@@ -83,7 +83,7 @@ namespace DropGame
             else
             {
                 _levelID += 1;
-                m_GameLevelModule.SetCurrentLevelInfo(_levelID);
+                m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelInfo.m_LevelID);
                 m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
                 ShowScoreBoardWindow(true);
             }

@@ -161,7 +161,7 @@ namespace CarName
             //初始化结算窗口 并且向里边参数  分数 ，
             scoreBoard.Init(score, gameLevelInfo.m_DifficultScoreList[1],
                 gameLevelInfo.m_DifficultScoreList[2], isSucess, isContinue, 
-                gameLevelInfo.m_DifficultID, gameLevelInfo.m_TotalScore, LevelType.CAR, gameLevelInfo.m_AreaID,
+                gameLevelInfo.m_DifficultID, gameLevelInfo.m_DifficultScoreList[0], LevelType.CAR, gameLevelInfo.m_AreaID,
                 gameLevelInfo.m_LevelID);
             ForKeyShow.Instance.isGameStart = false;
         }

@@ -193,7 +193,7 @@ namespace DropGame
             m_SetWindow.m_GameContinueEvent -= GameContinue;
 
             m_G4GameCountDown.countDownEvent -= GameSettlement;
-            m_dropModule.m_ContinueDropGameEvent -= ContinueGame;
+            m_G6GameMoudle.m_ContinueG6GameEvent -= ContinueGame;
         }
 
         //重置游戏数值

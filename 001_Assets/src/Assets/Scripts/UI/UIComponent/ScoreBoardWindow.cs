@@ -299,6 +299,7 @@ public class ScoreBoardWindow : UIWindow
         switch (_data.levelID)
         {
             case 10001:
+            case 10003:
                 GameModuleManager.getInstance().GetModule<G6GameMoudle>().ContinueGame();
                 break;
             case 10002:

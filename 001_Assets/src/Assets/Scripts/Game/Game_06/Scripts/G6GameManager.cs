@@ -66,8 +66,10 @@ public class G6GameManager : MonoBehaviour
     private void Init()
     {
         InitModule();
+        m_G6GameMoudle.InitData();
         m_G4GameCountDown = G4GameCountDown.instance;
         m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
+        G4GameCountDown.instance.InitCountDown(m_GameLevelInfo.m_LevelTime);
 
         m_G6UIManager.InitUI();
         m_G6ContrallerManager.InitContraller();
@@ -116,7 +118,7 @@ public class G6GameManager : MonoBehaviour
         }
 
         int _randomIndex = Random.Range(0, m_G6GameMoudle.GetDataLangth() - 2);
-        m_CacheIndex = _randomIndex;
+        m_CacheIndex = indexList[_randomIndex];
         GarbageOnce _data = m_G6GameMoudle.GetGarbageByID(indexList[_randomIndex]);
         if (_data != null)
         {
@@ -177,7 +179,7 @@ public class G6GameManager : MonoBehaviour
         {
             // 进入下一关
             _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
+            m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelInfo.m_LevelID);
             m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
 
             ShowScoreBoardWindow(true);
@@ -218,8 +220,8 @@ public class G6GameManager : MonoBehaviour
         ScoreBoardWindow _scoreBoardWindow = m_G6UIManager.m_ScoreBoardWindow.GetComponent<ScoreBoardWindow>();
         _scoreBoardWindow.Init(
             m_G6ContrallerManager.m_GameScore, 
-            0, 
-            0, 
+            m_GameLevelInfo.m_DifficultScoreList[1], 
+            m_GameLevelInfo.m_DifficultScoreList[2], 
             _isSuccess, 
             m_IsContinue, 
             m_GameLevelInfo.m_DifficultID, 

@@ -191,6 +191,7 @@ public class G4Manager : MonoBehaviour
         shakeTool.StartShake(ShakeEffectTool.ShakeEffectLevel.none);
         m_uiController.m_lockUI.SetActive(false);
         Time.timeScale = 1;
+        m_NpcManager.ExecuteContinueGame();
         if (!Consts.IS_MAPTYPE)
         {
             G4GameCountDown.instance.InitCountDown(-1);

@@ -166,6 +166,17 @@ public class G4NpcManager : MonoBehaviour
     }
 
     /// <summary>
+    /// 继续游戏：所有NPC从当前状态重新计时。
+    /// </summary>
+    public void ExecuteContinueGame()
+    {
+        for (int i = 0; i < m_npcList.Count; i++)
+        {
+            m_npcList[i].ChangeCurrentState(m_npcList[i].getCurrentState());
+        }
+    }
+
+    /// <summary>
     /// 从备战池里面移除NPC。
     /// </summary>
     /// <param name="npc"></param>

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Mini-game 6: sort the garbage into the right bin (level 10001, scene Game06).</summary>
+    public class Game06Tests : LevelTest
+    {
+        public Game06Tests()
+        {
+            UnityEngine.Random.InitState(6);
+        }
+
+        /// <summary>From the map, as a player who has area 3 and the level's second difficulty (its row, 10001) unlocked.</summary>
+        void StartGame06()
+        {
+            Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
+            Save("personalGameInfo", "<root><LevelInfo LevelID=\"10001\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
+            Host.Start();
+            Run("click m_openGameBtn", "click m_startBtn", "click MapButton(Clone)#2", "click LevelBtn1/button", "wait 1.2");
+        }
+
+        static string Name() => Find<Text>("m_GarbageName").text;
+
+        /// <summary>The lid of the bin the piece belongs in, and another one.</summary>
+        static string RightLid() => Find<G6Grid>("m_GarbageImage").GetGarbageType() + "Lid";
+        static string WrongLid() => RightLid() == "DryLid" ? "WetLid" : "DryLid";
+
+        void Drop(string lid)
+        {
+            Vector3 p = Engine.FindByName(lid, false).transform.position;
+            Run(FormattableString.Invariant($"drag m_GarbageImage {p.x} {p.y}"));
+        }
+
+        /// <summary>The score, as the star bar shows it (50 fills it).</summary>
+        static int Score() => (int)Math.Round(Find<Slider>("m_StarSlider").value * 50);
+
+        static Vector3 Piece() => Find<Transform>("m_GarbageImage").localPosition;
+
+        [Fact]
+        public void TheLevelStartsFromItsDifficultyButtonWithOnePieceAndItsName()
+        {
+            StartGame06();
+            string scene = Show();
+            Assert.StartsWith("scene Game06", scene);
+            Assert.Equal("0059", Digits("G4GameCountDown"));
+            Match piece = Regex.Match(scene, "m_GarbageImage <(\\w+)>.*\\n *m_GarbageName \"(\\w+)\"");
+            Assert.True(piece.Success);
+            Assert.Single(Regex.Matches(scene, "m_GarbageImage"));
+            string table = File.ReadAllText(Path.Combine(Resources.Root, "txt/G6Garbage.xml"));
+            Assert.Contains("GarbageName=\"" + piece.Groups[2].Value + "\" GarbagePath=\"" + piece.Groups[1].Value + "\"", table);
+        }
+
+        [Fact]
+        public void TheRightLidScoresAnotherLidCostsAndShakesElsewhereBringsThePieceBack()
+        {
+            StartGame06();
+            Vector3 start = Piece();
+            string name = Name();
+            Drop(RightLid());
+            Assert.Equal(10, Score());
+            Assert.NotEqual(name, Name());
+            Assert.Equal(start, Piece());
+
+            Drop(WrongLid());
+            Assert.Equal(7, Score());
+            Assert.NotEqual(Vector3.zero, Find<Transform>("Canvas").localPosition);
+            Run("wait 0.5");
+            Assert.Equal(Vector3.zero, Find<Transform>("Canvas").localPosition);
+
+            name = Name();
+            Run("drag m_GarbageImage 0 0");
+            Assert.Equal(7, Score());
+            Assert.Equal(name, Name());
+            Assert.Equal(start, Piece());
+        }
+
+        [Fact]
+        public void WhenTheTimeIsUpTheBoardShowsTheScoreAndTheAdResumesPlay()
+        {
+            StartGame06();
+            for (int i = 0; i < 4; i++) Drop(RightLid());
+            Run("wait 60");
+            Assert.True(Active("m_adRoot"));
+            Assert.Equal(2, Regex.Matches(Show(), "m_Star <huangxingxing>").Count);
+
+            Run("click m_showAdButton", "wait 1");
+            Assert.False(Active("ScoreBoardWindow"));
+            Assert.Equal("0059", Digits("G4GameCountDown"));
+            Drop(RightLid());
+            Run("wait 60");
+            Assert.True(Active("winTitle"));
+            Assert.Equal("00050", Digits("m_needScoreGrid"));
+            Assert.Equal("00050", Digits("m_GetScore/m_scoreGrid"));
+        }
+
+        [Fact]
+        public void BelowTheTargetTheBoardShowsFailureAndRestartDealsANewPiece()
+        {
+            StartGame06();
+            Run("wait 60");
+            Assert.True(Active("failTitle"));
+            Assert.False(Active("m_adRoot"));
+            Assert.Equal("00000", Digits("m_GetScore/m_scoreGrid"));
+
+            Run("click m_failRestartButton", "wait 0.1");
+            Assert.False(Active("ScoreBoardWindow"));
+            Assert.NotEqual("", Name());
+        }
+    }
+}
