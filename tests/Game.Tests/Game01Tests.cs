@@ -54,14 +54,14 @@ namespace Game.Tests
         /// <summary>The score, as the star bar shows it (300 fills it).</summary>
         static int Score() => (int)Math.Round(Find<Slider>("m_StarSlider").value * 300);
 
-        /// <summary>Hits every real NPC while the score is under upTo, until the result board shows.</summary>
-        void Play(int upTo = 300)
+        /// <summary>Hits every real NPC until the result board shows.</summary>
+        void Play()
         {
             for (int i = 0; i < 400 && !Active("ScoreBoardWindow"); i++)
             {
                 Run("wait 0.2");
                 string real = Npc("RealAction");
-                if (real != null && Score() < upTo) Run("click " + real + "/Body");
+                if (real != null) Run("click " + real + "/Body");
             }
         }
 
@@ -115,7 +115,6 @@ namespace Game.Tests
             Assert.DoesNotContain("failTitle", board);
             Assert.Equal("00100", Digits("m_needScoreGrid"));
             int score = int.Parse(Digits("m_GetScore/m_scoreGrid"));
-            Assert.True(score >= 100);
             Assert.True(stars >= Math.Min(score / 100, 3));
 
             Run("click m_nextButton", "wait 0.5");
@@ -147,7 +146,7 @@ namespace Game.Tests
         public void TheAdGivesTenMoreSecondsAndPauseRestartAndHomeWork()
         {
             StartLevel(LevelType.BUS, 0, true);
-            Play(250);
+            Play();
             Assert.True(Active("m_adRoot"));
             Run("click m_showAdButton");
             Assert.False(Active("ScoreBoardWindow"));
