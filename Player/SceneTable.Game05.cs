@@ -73,31 +73,7 @@ namespace Player
         {
             GameObject prefab = Resources.Load<GameObject>("Prefabs/ui/ScoreBoardWindow");
             if (prefab.GetComponents<ScoreBoardWindow>().Length > 0) return;
-            ScoreBoardWindow board = prefab.AddComponent<ScoreBoardWindow>();
-            board.m_adRoot = Panel("m_adRoot", board.transform);
-            board.m_showAdButton = Btn("m_showAdButton", board.m_adRoot.transform);
-            board.m_cancelAdButton = Btn("m_cancelAdButton", board.m_adRoot.transform);
-            board.scorePanel = Panel("scorePanel", board.transform);
-            Transform panel = board.scorePanel.transform;
-            board.winTitle = Panel("winTitle", panel);
-            board.failTitle = Panel("failTitle", panel);
-            board.IllTitle = Panel("IllTitle", panel);
-            board.m_TitleImage = Panel("m_TitleImage", panel, true);
-            board.m_tTitleScore = Panel("m_tTitleScore", panel, true);
-            board.m_needScoreGrid = Digits("m_needScoreGrid", board.m_tTitleScore.transform).gameObject;
-            board.m_GetImage = Panel("m_GetImage", panel, true);
-            board.m_GetScore = Panel("m_GetScore", panel, true);
-            board.m_scoreGrid = Digits("m_scoreGrid", board.m_GetScore.transform).gameObject;
-            board.m_fireIcon = Add<Image>("m_fireIcon", panel);
-            board.m_shareSinaButton = Btn("m_shareSinaButton", panel);
-            board.m_shareQQButton = Btn("m_shareQQButton", panel);
-            board.m_shareWechatButton = Btn("m_shareWechatButton", panel);
-            board.m_winRestartButton = Btn("m_winRestartButton", panel);
-            board.m_winHomeButton = Btn("m_winHomeButton", panel);
-            board.m_nextButton = Btn("m_nextButton", panel);
-            board.m_failRestartButton = Btn("m_failRestartButton", panel);
-            board.m_failHomeButton = Btn("m_failHomeButton", panel);
-            board.m_closeBut = Btn("m_closeBut", board.transform);
+            BuildScoreBoard(prefab.AddComponent<ScoreBoardWindow>());
         }
     }
 }

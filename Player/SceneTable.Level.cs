@@ -69,6 +69,25 @@ namespace Player
 
             // 结算面板：看广告继续，或者分数面板
             ScoreBoardWindow board = ui.Board = Add<ScoreBoardWindow>("ScoreBoardWindow", ui.Canvas, false);
+            BuildScoreBoard(board);
+
+            // 失败面板是预制体，由关卡代码生成
+            GameObject fail = Resources.Load<GameObject>("Prefabs/ui/FailBoardWindow");
+            if (fail.GetComponents<FailBoardWindow>().Length == 0)
+            {
+                FailBoardWindow failBoard = fail.AddComponent<FailBoardWindow>();
+                failBoard.Info = Add<Text>("Info", fail.transform);
+                failBoard.m_backButton = Btn("m_backButton", fail.transform);
+                failBoard.m_restartButton = Btn("m_restartButton", fail.transform);
+            }
+
+            Obj("CanvasTarget", ui.Canvas, typeof(CanvasTarget));
+            return ui;
+        }
+
+        /// <summary>The result board's parts: the ad offer, the score panel with its titles, score rows and buttons.</summary>
+        static void BuildScoreBoard(ScoreBoardWindow board)
+        {
             board.m_adRoot = Panel("m_adRoot", board.transform);
             board.m_showAdButton = Btn("m_showAdButton", board.m_adRoot.transform);
             board.m_cancelAdButton = Btn("m_cancelAdButton", board.m_adRoot.transform);
@@ -93,19 +112,6 @@ namespace Player
             board.m_failRestartButton = Btn("m_failRestartButton", panel);
             board.m_failHomeButton = Btn("m_failHomeButton", panel);
             board.m_closeBut = Btn("m_closeBut", board.transform);
-
-            // 失败面板是预制体，由关卡代码生成
-            GameObject fail = Resources.Load<GameObject>("Prefabs/ui/FailBoardWindow");
-            if (fail.GetComponents<FailBoardWindow>().Length == 0)
-            {
-                FailBoardWindow failBoard = fail.AddComponent<FailBoardWindow>();
-                failBoard.Info = Add<Text>("Info", fail.transform);
-                failBoard.m_backButton = Btn("m_backButton", fail.transform);
-                failBoard.m_restartButton = Btn("m_restartButton", fail.transform);
-            }
-
-            Obj("CanvasTarget", ui.Canvas, typeof(CanvasTarget));
-            return ui;
         }
 
         /// <summary>A row of five digit images, highest first.</summary>

@@ -6,16 +6,12 @@
  ************************************************/
 
 using UnityEngine;
-using System.Collections.Generic;
 
 namespace CarName
 {
-    public class CarPool
+    public class CarPool : PrefabPool
     {
         private static CarPool instance;
-
-        //按预设名存放回收的车
-        private Dictionary<string, List<GameObject>> pool = new Dictionary<string, List<GameObject>>();
 
         public static CarPool GetInstance()
         {
@@ -27,60 +23,12 @@ namespace CarName
         }
 
         /// <summary>
-        /// 取一辆车：池里有就拿出来显示，没有就加载预设创建
+        /// 取一个车：池里有就拿出来显示，没有就加载预设创建
         /// </summary>
         /// <param name="name">预设名（Game_03/Prefabs/下）</param>
         public GameObject GetCarObject(string name)
         {
-            List<GameObject> list;
-            if (pool.TryGetValue(name, out list))
-            {
-                while (list.Count > 0)
-                {
-                    GameObject obj = list[list.Count - 1];
-                    list.RemoveAt(list.Count - 1);
-                    //换场景时已被销毁的跳过
-                    if (obj != null)
-                    {
-                        obj.SetActive(true);
-                        return obj;
-                    }
-                }
-            }
-
-            GameObject prefab = DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_03, DataTpye.Prefabs, name));
-            if (prefab == null)
-            {
-                Debug.LogError("找不到车的预设：" + name);
-                return null;
-            }
-            GameObject car = Object.Instantiate(prefab);
-            //用预设名命名，回收时按名字放回
-            car.name = name;
-            car.SetActive(true);
-            return car;
-        }
-
-        /// <summary>
-        /// 回收：隐藏并放回池里
-        /// </summary>
-        public void RecycleObj(GameObject obj)
-        {
-            if (obj == null)
-            {
-                return;
-            }
-            obj.SetActive(false);
-            List<GameObject> list;
-            if (!pool.TryGetValue(obj.name, out list))
-            {
-                list = new List<GameObject>();
-                pool.Add(obj.name, list);
-            }
-            if (!list.Contains(obj))
-            {
-                list.Add(obj);
-            }
+            return Get(name);
         }
 
         /// <summary>
@@ -88,17 +36,7 @@ namespace CarName
         /// </summary>
         public void CleanCarPool()
         {
-            foreach (List<GameObject> list in pool.Values)
-            {
-                foreach (GameObject obj in list)
-                {
-                    if (obj != null)
-                    {
-                        Object.Destroy(obj);
-                    }
-                }
-            }
-            pool.Clear();
+            Clean();
         }
     }
 }
