@@ -15,6 +15,8 @@ namespace Player
             {
                 host.Execute(line);
             }
+            // like a game window that stays open a moment, this lets LogReport's thread deliver what is queued
+            System.Threading.Thread.Sleep(1000);
         }
     }
 }
