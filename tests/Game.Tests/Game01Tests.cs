@@ -70,8 +70,7 @@ namespace Game.Tests
         [Fact]
         public void LevelFromTheMapShowsNpcsAtTheirPositionsThatTurnRealOrFake()
         {
-            Host.Start();
-            Run("click m_openGameBtn", "click m_startBtn", "click MapButton(Clone)#6", "click LevelBtn0/button", "wait 1.2");
+            StartFromButtons("MapButton(Clone)#6", true);
             Assert.StartsWith("scene Game01", Show());
             Assert.Equal("0059", Digits("G4GameCountDown"));
             Assert.True(Active("NpcPos3/NPC(Clone)/Body"));

@@ -17,9 +17,7 @@ namespace Game.Tests
         /// <summary>From the map (or, endless, from the level list) to the level's first difficulty, as a user does.</summary>
         void Start(bool map)
         {
-            if (!map) Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn", map ? "click MapButton(Clone)#7" : "click SeleteItem(Clone)/button#2", "click LevelBtn0/button", "wait 1.2");
+            StartFromButtons(map ? "MapButton(Clone)#7" : "SeleteItem(Clone)/button#2", map);
             Assert.StartsWith("scene Game02", Show());
         }
 

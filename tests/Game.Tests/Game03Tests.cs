@@ -18,11 +18,8 @@ namespace Game.Tests
         /// <summary>Starts the level from its difficulty button: on the map (area 1 unlocked) or in the endless list.</summary>
         void StartCar(bool map)
         {
-            if (map) Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /></root>");
-            else Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn");
-            Run(map ? "click MapButton(Clone)#4" : "click SeleteItem(Clone)/button#3", "click LevelBtn0/button", "wait 1.2", "wait 0.5");
+            StartFromButtons(map ? "MapButton(Clone)#4" : "SeleteItem(Clone)/button#3", map);
+            Run("wait 0.5");
         }
 
         static string Sprite(string name) => Find<Image>(name).sprite.name;

@@ -18,11 +18,7 @@ namespace Game.Tests
         /// <summary>Starts the level from its difficulty button: on the star map (area 1 unlocked), or in the endless list.</summary>
         void Start(bool map)
         {
-            if (map) Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /></root>");
-            else Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn");
-            Run(map ? "click MapButton(Clone)#5" : "click SeleteItem(Clone)/button#4", "click LevelBtn0/button", "wait 1.2");
+            StartFromButtons(map ? "MapButton(Clone)#5" : "SeleteItem(Clone)/button#4", map);
             Assert.StartsWith("scene Game04", Show());
         }
 

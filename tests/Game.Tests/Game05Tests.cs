@@ -9,9 +9,7 @@ namespace Game.Tests
         /// <summary>From the star map, as a user starts it: the level's area is unlocked; the scene is then about 0.2 s old.</summary>
         void StartDoorGame()
         {
-            Save("starUnLockInfo", "<root><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", "click m_startBtn", "click MapButton(Clone)#1", "click LevelBtn0/button", "wait 1.3");
+            StartFromButtons("MapButton(Clone)#1", true, 0, 1.3f);
             Assert.StartsWith("scene Game05", Show());
         }
 

@@ -18,10 +18,8 @@ namespace Game.Tests
         /// <summary>From the map, as a player who has area 3 and the level's second difficulty (its row, 10001) unlocked.</summary>
         void StartGame06()
         {
-            Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
             Save("personalGameInfo", "<root><LevelInfo LevelID=\"10001\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", "click m_startBtn", "click MapButton(Clone)#2", "click LevelBtn1/button", "wait 1.2");
+            StartFromButtons("MapButton(Clone)#2", true, 1);
         }
 
         static string Name() => Find<Text>("m_GarbageName").text;

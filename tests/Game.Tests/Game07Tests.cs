@@ -17,12 +17,8 @@ namespace Game.Tests
         /// <summary>Opens level 10007 from the star map (its area unlocked) or the endless list and clicks a difficulty button.</summary>
         void Open(bool map, int difficulty = 0)
         {
-            Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
-            Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
             Save("personalGameInfo", "<root><LevelInfo LevelID=\"10007\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn", map ? "click MapButton(Clone)#3" : "click SeleteItem(Clone)/button#7");
-            Run("click LevelBtn" + difficulty + "/button", "wait 1.2");
+            StartFromButtons(map ? "MapButton(Clone)#3" : "SeleteItem(Clone)/button#7", map, difficulty);
             Assert.StartsWith("scene Game07", Show());
         }
 
