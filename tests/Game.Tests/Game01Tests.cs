@@ -10,11 +10,6 @@ namespace Game.Tests
     /// <summary>Mini-game 1: hit the NPCs that do something bad (level 10005, scene Game01).</summary>
     public class Game01Tests : LevelTest
     {
-        public Game01Tests()
-        {
-            UnityEngine.Random.InitState(1);
-        }
-
         static string Sprite(string npc) => Engine.FindByName(npc, false).GetComponent<Image>().sprite.name;
 
         /// <summary>The first NPC showing that action, as a path to click.</summary>
@@ -85,7 +80,7 @@ namespace Game.Tests
         [Fact]
         public void HittingARealNpcScoresMissingItOrHittingAFakeOneCosts()
         {
-            StartLevel(LevelType.BUS, 0, true);
+            StartFromButtons("MapButton(Clone)#6", true);
             string npc = WaitFor("RealAction");
             Run("click " + npc + "/Body");
             Assert.Equal(10, Score());
@@ -105,7 +100,7 @@ namespace Game.Tests
         [Fact]
         public void WhenTheTimeIsUpTheBoardShowsTheResultAndTheMapKeepsStarsAndHighScore()
         {
-            StartLevel(LevelType.BUS, 0, true);
+            StartFromButtons("MapButton(Clone)#6", true);
             Play();
             int stars = Count(Show(), "m_Star <huangxingxing>");
             if (Active("m_adRoot")) Run("click m_cancelAdButton");
@@ -122,13 +117,13 @@ namespace Game.Tests
             Assert.Contains("LevelID=\"10005\" HighScore=\"" + score + "\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"1\"", Saved("personalGameInfo"));
             Run("click MapButton(Clone)#6");
             Assert.True(Active("LevelBtn0/numImg"));
-            Assert.False(Active("LevelBtn1/numImg"));
+            Assert.False(Active("LevelBtn1"));
         }
 
         [Fact]
         public void EndlessModeHasNoTimerAndTheThirdLossEndsTheGame()
         {
-            StartLevel(LevelType.BUS, 0, false);
+            StartFromButtons("SeleteItem(Clone)/button#1", false);
             Assert.False(Active("G4GameCountDown"));
             Assert.Equal(3, Count(Show(), "<huangxingxing>"));
             Run("click " + WaitFor("RealAction") + "/Body");
@@ -144,7 +139,7 @@ namespace Game.Tests
         [Fact]
         public void TheAdGivesTenMoreSecondsAndPauseRestartAndHomeWork()
         {
-            StartLevel(LevelType.BUS, 0, true);
+            StartFromButtons("MapButton(Clone)#6", true);
             Play();
             Assert.True(Active("m_adRoot"));
             Run("click m_showAdButton");

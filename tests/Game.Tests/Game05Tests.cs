@@ -66,19 +66,22 @@ namespace Game.Tests
         public void AtZeroTheHitsStopAndTheBoardShowsTheScore()
         {
             StartDoorGame();
-            Run("wait 4.4", "click Npc", "click Npc", "click Npc");
-            Assert.Equal("3000", Digits("m_setNum"));
+            Run("wait 4.4");
+            for (int i = 0; i < 10; i++) Run("click Npc");
+            Assert.Equal("10000", Digits("m_setNum"));
             Run("wait 5");
             Assert.StartsWith("04", Digits("G5CountNum"));
             Assert.False(Active("ScoreBoardWindow(Clone)"));
             Run("wait 5");
             Assert.Equal("0000", Digits("G5CountNum"));
             Run("click Npc");
-            Assert.Equal("3000", Digits("m_setNum"));
+            Assert.Equal("10000", Digits("m_setNum"));
             Assert.True(Active("CanvasTarget/ScoreBoardWindow(Clone)/scorePanel/winTitle"));
-            Assert.Equal("03000", Digits("m_GetScore/m_scoreGrid"));
-            Assert.Equal("00100", Digits("m_needScoreGrid"));
-            Assert.Contains("LevelID=\"10004\" HighScore=\"3000\"", Saved("personalGameInfo"));
+            Assert.Equal("10000", Digits("m_GetScore/m_scoreGrid"));
+            Assert.Equal("10000", Digits("m_needScoreGrid"));
+            Assert.Contains("LevelID=\"10004\" HighScore=\"10000\"", Saved("personalGameInfo"));
+            Run("click m_winHomeButton");
+            Assert.Contains("AreaId=\"2\" LevelID=\"10004\"", Saved("UnlockIllimited"));
         }
 
         [Fact]

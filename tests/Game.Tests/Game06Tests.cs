@@ -10,16 +10,10 @@ namespace Game.Tests
     /// <summary>Mini-game 6: sort the garbage into the right bin (level 10001, scene Game06).</summary>
     public class Game06Tests : LevelTest
     {
-        public Game06Tests()
+        /// <summary>From its spot on the map (area 3 unlocked) or its item in the endless list.</summary>
+        void StartGame06(bool map = true)
         {
-            UnityEngine.Random.InitState(6);
-        }
-
-        /// <summary>From the map, as a player who has area 3 and the level's second difficulty (its row, 10001) unlocked.</summary>
-        void StartGame06()
-        {
-            Save("personalGameInfo", "<root><LevelInfo LevelID=\"10001\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
-            StartFromButtons("MapButton(Clone)#2", true, 1);
+            StartFromButtons(map ? "MapButton(Clone)#2" : "SeleteItem(Clone)/button#6", map);
         }
 
         static string Name() => Find<Text>("m_GarbageName").text;
@@ -94,6 +88,10 @@ namespace Game.Tests
             Assert.True(Active("winTitle"));
             Assert.Equal("00050", Digits("m_needScoreGrid"));
             Assert.Equal("00050", Digits("m_GetScore/m_scoreGrid"));
+            Run("click m_winHomeButton");
+            Assert.Contains("StarLevelID=\"2\" LevelID=\"10001\" LevelStar=\"3\"", Saved("starMapInfo"));
+            Assert.Contains("LevelID=\"10001\" HighScore=\"50\"", Saved("personalGameInfo"));
+            Assert.Contains("AreaId=\"2\" LevelID=\"10001\"", Saved("UnlockIllimited"));
         }
 
         [Fact]

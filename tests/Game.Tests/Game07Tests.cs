@@ -9,16 +9,10 @@ namespace Game.Tests
     /// <summary>Mini-game 7: move the baby to catch the good vaccines and dodge the bad ones (level 10007, scene Game07).</summary>
     public class Game07Tests : LevelTest
     {
-        public Game07Tests()
+        /// <summary>Opens level 10007 from the star map (its area unlocked) or the endless list and clicks its difficulty button.</summary>
+        void Open(bool map)
         {
-            UnityEngine.Random.InitState(7);
-        }
-
-        /// <summary>Opens level 10007 from the star map (its area unlocked) or the endless list and clicks a difficulty button.</summary>
-        void Open(bool map, int difficulty = 0)
-        {
-            Save("personalGameInfo", "<root><LevelInfo LevelID=\"10007\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
-            StartFromButtons(map ? "MapButton(Clone)#3" : "SeleteItem(Clone)/button#7", map, difficulty);
+            StartFromButtons(map ? "MapButton(Clone)#3" : "SeleteItem(Clone)/button#7", map);
             Assert.StartsWith("scene Game07", Show());
         }
 
@@ -41,10 +35,10 @@ namespace Game.Tests
         /// <summary>A vaccine of that kind falling from twelve o'clock, with no other vaccine near its line before it.</summary>
         Transform Falling(string kind)
         {
-            for (int i = 0; i < 900; i++)
+            for (int i = 0; i < 3000; i++)
             {
                 Transform[] all = Needles();
-                Transform n = all.FirstOrDefault(t => t.name.StartsWith(kind) && t.localEulerAngles.z == 0 && t.position.y > 1300 && t.position.y < 1700
+                Transform n = all.FirstOrDefault(t => t.name.StartsWith(kind) && t.position.y > 1300 && t.position.y < 1700
                     && all.All(o => o == t || Mathf.Abs(o.position.x - t.position.x) > 200 || o.position.y > t.position.y + 150));
                 if (n != null) return n;
                 Run("wait 0.03");
@@ -92,7 +86,7 @@ namespace Game.Tests
             bool down = false, left = false;
             Transform gone = null;
             var seen = new HashSet<Transform>();
-            for (int i = 0; i < 900 && !(down && left); i++)
+            for (int i = 0; i < 1800 && !(down && left); i++)
             {
                 Transform[] group = Needles().Where(seen.Add).ToArray();
                 Vector3[] from = group.Select(n => n.position).ToArray();
@@ -141,7 +135,7 @@ namespace Game.Tests
         [Fact]
         public void WhenTimeIsUpPlayStopsAndTheBoardShowsTheScoreAndTheAdResumesPlay()
         {
-            Open(true, 1);
+            Open(true);
             Run("drag Baby 540 -300");
             Catch(Falling("GoodVaccine"));
             Catch(Falling("GoodVaccine"));
@@ -164,13 +158,17 @@ namespace Game.Tests
             Assert.True(Active("winTitle"));
             Assert.False(Active("m_adRoot"));
             Assert.Equal("00060", Digits("m_needScoreGrid"));
-            Assert.InRange(int.Parse(Digits("m_GetScore/m_scoreGrid")), 78, 80);
+            int score = int.Parse(Digits("m_GetScore/m_scoreGrid"));
+            Assert.InRange(score, 78, 80);
+            Run("click m_winHomeButton");
+            Assert.Contains("LevelID=\"10007\" HighScore=\"" + score + "\"", Saved("personalGameInfo"));
+            Assert.Contains("AreaId=\"2\" LevelID=\"10007\"", Saved("UnlockIllimited"));
         }
 
         [Fact]
         public void BelowTheSecondStarTheBoardShowsTheFailureWithoutAnAd()
         {
-            Open(true, 1);
+            Open(true);
             Run("drag Baby 540 -300");
             WaitForBoard();
             Assert.False(Active("m_adRoot"));

@@ -43,6 +43,10 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(DataDir, name + ".xml"), xml);
         }
 
+        /// <summary>Every level of the map passed once: endless mode is open.</summary>
+        protected const string EndlessUnlocked = "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /><clue AreaId=\"1\" LevelID=\"10002\" />"
+            + "<clue AreaId=\"1\" LevelID=\"10006\" /><clue AreaId=\"2\" LevelID=\"10004\" /><clue AreaId=\"2\" LevelID=\"10001\" /><clue AreaId=\"2\" LevelID=\"10007\" /></root>";
+
         protected string Saved(string name) => File.ReadAllText(Path.Combine(DataDir, name + ".xml"));
 
         protected static bool Active(string name) => Engine.FindByName(name, false) != null;

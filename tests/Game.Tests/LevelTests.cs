@@ -5,24 +5,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>A level started from the main menu, in map mode or endless mode, as a difficulty button starts it.</summary>
+    /// <summary>A level started from the main menu, in map mode or endless mode, by its button and a difficulty button.</summary>
     public abstract class LevelTest : GameTest
     {
-        protected void StartLevel(LevelType type, int difficulty, bool map)
-        {
-            if (!map) Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
-            Host.Start();
-            Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn");
-            // as G4LevelBtn.OnButtonClick does
-            DifficultInfo info = GameModuleManager.getInstance().GetModule<DifficultModule>().GetDifficultInfoByTypeID(type, difficulty);
-            GameLevelModule levels = GameModuleManager.getInstance().GetModule<GameLevelModule>();
-            LevelMenuInfo level = levels.GetLevelMenuInfoByID(info.m_LevelID);
-            levels.SetCurrentGameInfo(0, info, null, level.levelID, type);
-            GameManager.GetManager().getSceneManager().ChangeScene(level.levelID, level.sceneName);
-            Run("wait 1.2");
-            Assert.StartsWith("scene " + level.sceneName, Show());
-        }
-
         /// <summary>
         /// Starts a level as a user does: its button on the star map (areas 2 and 3 unlocked) or in the level list
         /// (endless mode unlocked), then its difficulty button.
@@ -30,7 +15,7 @@ namespace Game.Tests
         protected void StartFromButtons(string levelButton, bool map, int difficulty = 0, float wait = 1.2f)
         {
             if (map) Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
-            else Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
+            else Save("UnlockIllimited", EndlessUnlocked);
             Host.Start();
             Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn", "click " + levelButton);
             Run("click LevelBtn" + difficulty + "/button", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
@@ -49,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheLevelUntilContinueOrClose()
         {
-            StartLevel(LevelType.BUS, 0, true);
+            StartFromButtons("MapButton(Clone)#6", true);
             Run("click m_set_Btn");
             Assert.True(Active("m_setWindow"));
             Assert.Equal(0, Time.timeScale);

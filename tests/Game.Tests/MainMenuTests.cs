@@ -74,7 +74,7 @@ namespace Game.Tests
             Run("click IllimitedTypeWindow/m_CloseButton");
             Assert.False(Active("IllimitedTypeWindow"));
 
-            Save("UnlockIllimited", "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>");
+            Save("UnlockIllimited", EndlessUnlocked);
             Host.Start();
             Run("click m_openGameBtn", "click m_IllimitedBtn");
             Assert.False(Consts.IS_MAPTYPE);

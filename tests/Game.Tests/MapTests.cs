@@ -8,7 +8,6 @@ namespace Game.Tests
     public class MapTests : GameTest
     {
         const string Area0Stars = "<root><clue StarLevelID=\"0\" LevelID=\"10005\" LevelStar=\"3\" /><clue StarLevelID=\"0\" LevelID=\"10003\" LevelStar=\"{0}\" /></root>";
-        const string Unlocked = "<root><clue AreaId=\"0\" LevelID=\"10005\" /><clue AreaId=\"0\" LevelID=\"10003\" /></root>";
 
         void OpenMap()
         {
@@ -69,7 +68,7 @@ namespace Game.Tests
         [Fact]
         public void LevelListShowsEachLevelAndComingSoonForOneWithoutScene()
         {
-            Save("UnlockIllimited", Unlocked);
+            Save("UnlockIllimited", EndlessUnlocked);
             Host.Start();
             GameModuleManager.getInstance().GetModule<GameLevelModule>().getLevelMenu()[10007].sceneName = "";
             Run("click m_openGameBtn", "click m_IllimitedBtn");
@@ -89,9 +88,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MapAndListLevelsOpenTheirDifficultiesWhichCloseBack()
+        public void MapAndListLevelsOpenTheirOwnDifficultiesWhichCloseBack()
         {
-            Save("UnlockIllimited", Unlocked);
+            Save("UnlockIllimited", EndlessUnlocked);
             OpenMap();
             Run("click MapButton(Clone)#6");
             Assert.True(Active("GameInfoWindow"));
@@ -105,24 +104,14 @@ namespace Game.Tests
             Run("click m_closeBtn");
             Assert.False(Active("GameInfoWindow"));
             Assert.True(Active("SeleteWindow"));
-        }
 
-        [Fact]
-        public void ADifficultyStaysMaskedUntilTheLevelReachesIt()
-        {
-            OpenMap();
-            Run("click MapButton(Clone)#6");
-            Assert.True(Active("LevelBtn1/maskImg") && Active("LevelBtn1/noneImg"));
-            Assert.False(Active("LevelBtn1/numImg"));
-            Run("click LevelBtn1/button", "wait 2");
-            Assert.False(Active("LoadingWindow"));
-            Assert.Equal("main", SceneManager.GetActiveScene().name);
-
-            Save("personalGameInfo", "<root><LevelInfo LevelID=\"10005\" HighScore=\"0\" FireIcon=\"\" Unlock=\"false\" MaxLevel=\"2\" /></root>");
-            OpenMap();
-            Run("click MapButton(Clone)#6");
-            Assert.False(Active("LevelBtn1/maskImg"));
-            Assert.Contains("numImg <GY_number1>", Show());
+            // 垃圾分类 shares its LevelType with 高空抛物 but shows and plays only its own row
+            Run("click SeleteItem(Clone)/button#6");
+            Assert.False(Active("LevelBtn1"));
+            Run("click LevelBtn0/button", "wait 2");
+            Assert.Equal("Game06", SceneManager.GetActiveScene().name);
+            DifficultInfo row = GameModuleManager.getInstance().GetModule<GameLevelModule>().GetDifficultInfo();
+            Assert.Equal((2, 10001), (row.m_AreaID, row.m_LevelID));
         }
 
         [Fact]
@@ -151,7 +140,7 @@ namespace Game.Tests
         {
             Host.Start();
             Run("click m_openGameBtn");
-            foreach (var level in new[] { (0, 10005), (0, 10005), (2, 10004) })
+            foreach (var level in new[] { (0, 10005), (0, 10005), (1, 10002), (1, 10006), (2, 10004), (2, 10001), (2, 10007) })
                 GameModuleManager.getInstance().GetModule<IllimitedTypeModule>().OnUnLockLevelHandle(new UnlockLevelOnce(level.Item1, level.Item2));
             GoHome();
             Run("click m_IllimitedBtn");

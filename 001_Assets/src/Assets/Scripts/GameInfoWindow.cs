@@ -30,11 +30,16 @@ public class GameInfoWindow : UIWindow
         int count = star != null ? star.m_DifficultInfoList.Count : 0;
         for (int i = 0; i < count; i++)
         {
+            //同一玩法的难度表里也有别的关卡，只显示所选关卡自己的难度
+            DifficultInfo info = star.m_DifficultInfoList[i];
+            if (info.m_LevelID != levelMenuInfo.levelID)
+            {
+                continue;
+            }
             //每个难度一个按钮，未解锁的由 G4LevelBtn 遮住
             GameObject btn = Instantiate(m_levelBtn, m_levelBtnParent);
-            btn.name = "LevelBtn" + i;
-            GameLevelInfo gameLevelInfo = i < gameLevelList.Count ? gameLevelList[i] : null;
-            btn.GetComponent<G4LevelBtn>().Init(star.m_DifficultInfoList[i], gameLevelInfo, levelMenuInfo, type);
+            btn.name = "LevelBtn" + info.m_DifficultID;
+            btn.GetComponent<G4LevelBtn>().Init(info, gameLevelList[i], levelMenuInfo, type);
             m_levelBtnList.Add(btn);
         }
     }

@@ -236,7 +236,7 @@ public class G7GameManager : MonoBehaviour {
         {
             // 进入下一关
             _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelModule.GetCurrentLevelData.levelID);
+            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
             m_GameLevelInfo = m_GameLevelModule.getCurrentGameInfo();
 
             ShowScoreBoardWindow(true);

@@ -83,7 +83,7 @@ namespace DropGame
             else
             {
                 _levelID += 1;
-                m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelInfo.m_LevelID);
+                m_GameLevelModule.SetCurrentLevelInfo(_levelID);
                 m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
                 ShowScoreBoardWindow(true);
             }
@@ -95,7 +95,7 @@ namespace DropGame
         private void ShowScoreBoardWindow(bool _isSuccess)
         {
             ScoreBoardWindow _scoreBoardWindow = m_G6DrapUIManager.m_ScoreBoardWindow.GetComponent<ScoreBoardWindow>();
-            _scoreBoardWindow.Init(m_G6DrapControllerManager.m_GameScore, 0, 0, _isSuccess, m_IsContinue,
+            _scoreBoardWindow.Init(m_G6DrapControllerManager.m_GameScore, m_GameLevelInfo.m_DifficultScoreList[1], m_GameLevelInfo.m_DifficultScoreList[2], _isSuccess, m_IsContinue,
                 m_GameLevelInfo.m_DifficultID, m_GameLevelInfo.m_TotalScore, LevelType.GARBAGE, m_GameLevelInfo.m_AreaID, m_GameLevelInfo.m_LevelID);
             m_G6DrapUIManager.m_ScoreBoardWindow.SetActive(true);
         }

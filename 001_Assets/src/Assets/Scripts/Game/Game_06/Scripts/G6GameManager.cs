@@ -179,7 +179,7 @@ public class G6GameManager : MonoBehaviour
         {
             // 进入下一关
             _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(m_GameLevelInfo.m_LevelID);
+            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
             m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
 
             ShowScoreBoardWindow(true);
