@@ -23,13 +23,12 @@ namespace UnityEngine
         static AsyncOperation s_pendingOp;
         internal static string s_activeScene = "";
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         public static IEnumerable<GameObject> Roots => s_roots.Where(g => !g.m_destroyed).ToList();
 
         /// <summary>Registers the builder of a scene: it creates the scene's objects and sets what only the scene knows.</summary>
         public static void RegisterScene(string name, Action builder) { s_scenes[name] = builder; }
-        public static bool HasScene(string name) => s_scenes.ContainsKey(name);
 
         /// <summary>Clears everything, as a fresh start of the program.</summary>
         public static void Reset()
@@ -87,9 +86,8 @@ namespace UnityEngine
                     string name = s_pendingScene; AsyncOperation op = s_pendingOp;
                     s_pendingScene = null; s_pendingOp = null;
                     LoadScene(name);
-                    if (op != null) { op.progress = 1; op.isDone = true; }
+                    if (op != null) op.isDone = true;
                 }
-                else s_pendingOp.progress = 0.9f;
             }
         }
 
@@ -258,7 +256,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_owner = owner, m_routine = routine };
+            var c = new Coroutine { m_owner = owner };
             c.m_stack.Push(routine);
             s_coroutines.Add(c);
             Advance(c);
@@ -279,7 +277,6 @@ namespace UnityEngine
                 case WaitForSecondsRealtime w: return Time.realtimeSinceStartup >= c.m_resumeAt;
                 case Coroutine other: return other.m_done;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return true;
             }
         }
@@ -315,19 +312,17 @@ namespace UnityEngine
             }
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
-            s_invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            s_invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method) { s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => s_invokes.Any(i => i.owner == owner && i.method == method);
 
         static void RunInvokes()
         {
             foreach (Invocation i in s_invokes.Where(i => i.at <= Time.time).ToList())
             {
                 if (!s_invokes.Contains(i)) continue;
-                if (i.repeat > 0) i.at += i.repeat; else s_invokes.Remove(i);
+                s_invokes.Remove(i);
                 if (!i.owner.m_destroyed) Call(i.owner, i.method);
             }
         }
@@ -513,18 +508,12 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-    public class CustomYieldInstruction : YieldInstruction { public virtual bool keepWaiting => false; }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_seconds; public WaitForSeconds(float seconds) { m_seconds = seconds; } }
     public sealed class WaitForSecondsRealtime : YieldInstruction { internal float m_seconds; public WaitForSecondsRealtime(float time) { m_seconds = time; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> m_p; public WaitUntil(Func<bool> p) { m_p = p; } public override bool keepWaiting => !m_p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> m_p; public WaitWhile(Func<bool> p) { m_p = p; } public override bool keepWaiting => m_p(); }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_routine;
         internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_waiting;
@@ -535,7 +524,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

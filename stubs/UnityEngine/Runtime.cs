@@ -11,29 +11,21 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
-            frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt; realtimeSinceStartup += dt;
+            unscaledDeltaTime = dt; realtimeSinceStartup += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { timeScale = 1; time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1; time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
-    public enum KeyCode { None, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
     /// <summary>One pointer (mouse and first touch), fed by the host before each frame.</summary>
     public static class Input
@@ -42,15 +34,7 @@ namespace UnityEngine
         static Vector3 s_want, s_last;
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get; private set; } = new Touch[0];
-        public static int touchCount => touches.Length;
-        public static Touch GetTouch(int index) => touches[index];
-        public static bool GetMouseButton(int button) => button == 0 && s_down;
-        public static bool GetMouseButtonDown(int button) => button == 0 && s_down && !s_wasDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && !s_down && s_wasDown;
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool anyKeyDown => GetMouseButtonDown(0);
 
         /// <summary>The host sets where the pointer is and whether it is pressed, for the frames that follow.</summary>
         public static void SetPointer(Vector3 position, bool pressed) { s_want = position; s_wantDown = pressed; }
@@ -62,7 +46,7 @@ namespace UnityEngine
             if (s_down || s_wasDown)
             {
                 TouchPhase phase = !s_wasDown ? TouchPhase.Began : !s_down ? TouchPhase.Ended : s_last == mousePosition ? TouchPhase.Stationary : TouchPhase.Moved;
-                touches = new[] { new Touch { position = mousePosition, deltaPosition = mousePosition - s_last, phase = phase } };
+                touches = new[] { new Touch { phase = phase } };
             }
             else touches = new Touch[0];
         }
@@ -72,7 +56,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; } = true;
         internal virtual Vector2 BoxSize => Vector2.zero;
         internal virtual Vector2 BoxCenter => Vector2.zero;
         internal virtual float BoxDepth => float.PositiveInfinity; // a 2D collider has no depth
@@ -104,8 +87,6 @@ namespace UnityEngine
         internal override Vector2 BoxSize => size;
         internal override Vector2 BoxCenter => offset;
     }
-    public class Rigidbody : Component { }
-    public class Rigidbody2D : Component { }
 
     public static class Physics
     {
@@ -123,7 +104,7 @@ namespace UnityEngine
             List<Collider> hits = Active().Where(x => !(x is Collider2D) && x.Contains(ray.origin) && x.transform.position.z > ray.origin.z).ToList();
             Collider c = hits.LastOrDefault(x => hits.All(o => o.transform.position.z >= x.transform.position.z));
             if (c == null) return false;
-            hit = new RaycastHit { collider = c, point = new Vector3(ray.origin.x, ray.origin.y, c.transform.position.z) };
+            hit = new RaycastHit { collider = c };
             return true;
         }
 
@@ -156,20 +137,14 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
         /// <summary>Screen and world are one to one here.</summary>
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, -1000), Vector3.forward);
-        public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-        public Vector3 WorldToScreenPoint(Vector3 p) => p;
     }
 
     public static class Screen
     {
         public static int width => 1080;
-        public static int height => 1920;
     }
-
-    public enum RuntimePlatform { LinuxPlayer = 13, Android = 11, IPhonePlayer = 8 }
 
     public static class Application
     {
@@ -184,10 +159,6 @@ namespace UnityEngine
             }
         }
         public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static int targetFrameRate { get; set; }
-        public static void Quit() { }
     }
 
     public static class Debug
@@ -195,14 +166,11 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
     }
 
     public class TextAsset : Object
     {
         public string text { get; internal set; } = "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
     public class Texture : Object
@@ -210,19 +178,17 @@ namespace UnityEngine
         public int width { get; set; } = 100;
         public int height { get; set; } = 100;
     }
-    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } internal Texture2D() { } }
+    public class Texture2D : Texture { internal Texture2D() { } }
     public class Sprite : Object
     {
         public Texture2D texture { get; internal set; }
         public Rect rect => new Rect(0, 0, texture?.width ?? 100, texture?.height ?? 100);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name ?? "" };
     }
     public class Material : Object
     {
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
     public struct CharacterInfo { public int advance; }
     /// <summary>No glyphs here: every character is half the font size wide.</summary>
     public class Font : Object
@@ -241,31 +207,21 @@ namespace UnityEngine
             return true;
         }
     }
-    public class AudioClip : Object { public float length => 1; }
+    public class AudioClip : Object { }
 
     public class Renderer : Component
     {
         Material m_material;
-        public bool enabled { get; set; } = true;
         public Material material { get { return m_material ?? (m_material = new Material { name = name }); } set { m_material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
-    public class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
 
     public class AudioSource : Behaviour
     {
-        float m_startedAt = float.MinValue;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public bool isPlaying => m_startedAt > float.MinValue && (loop || Time.time < m_startedAt + (clip == null ? 0 : clip.length));
-        public void Play() { m_startedAt = Time.time; }
-        public void Stop() { m_startedAt = float.MinValue; }
-        public void Pause() { Stop(); }
+        public void Play() { }
         public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     /// <summary>Android's Java bridge: there is no device here, so it answers nothing and does nothing.</summary>
@@ -273,10 +229,7 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public T GetStatic<T>(string fieldName) => default(T);
-        public T Get<T>(string fieldName) => default(T);
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => default(T);
-        public void CallStatic(string methodName, params object[] args) { }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
@@ -304,7 +257,6 @@ namespace UnityEngine
             else o = Blank(type, Path.GetFileName(path));
             return s_cache[(path, type)] = o;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
 
         /// <summary>Missing art and prefabs: a blank placeholder of that type, named after the path.</summary>
         internal static Object Blank(Type type, string name)
@@ -318,7 +270,6 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Engine.FindObjects(typeof(T), true).Cast<T>().ToArray();
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
         internal static void ClearCache() { s_cache.Clear(); }
     }
 }
@@ -328,7 +279,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public GameObject[] GetRootGameObjects() => Engine.Roots.Where(g => !g.m_dontDestroy).ToArray();
     }
 
     public static class SceneManager

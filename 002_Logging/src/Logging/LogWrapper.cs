@@ -15,46 +15,46 @@ public static class LogWrapper
     const string REPORT_ADDRESS = "127.0.0.1";
     const int REPORT_PORT = 10086;
 
-    static readonly object s_lock = new object();
-    static StreamWriter s_writer;
-    static string s_filePath;
-    static LogReport s_report;
+    static readonly object m_lock = new object();
+    static StreamWriter m_writer;
+    static string m_filePath;
+    static LogReport m_report;
 
     /// <summary>
     /// 创建日志目录, 打开(追加)日志文件, 启动日志上报
     /// </summary>
     public static void Init(string dir)
     {
-        lock (s_lock)
+        lock (m_lock)
         {
             try
             {
                 Directory.CreateDirectory(dir);
                 string path = Path.GetFullPath(Path.Combine(dir, LOG_FILE_NAME));
-                if (s_writer == null || path != s_filePath)
+                if (m_writer == null || path != m_filePath)
                 {
-                    if (s_writer != null)
+                    if (m_writer != null)
                     {
-                        s_writer.Dispose();
-                        s_writer = null;
+                        m_writer.Dispose();
+                        m_writer = null;
                     }
                     var stream = new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete);
-                    s_writer = new StreamWriter(stream, new UTF8Encoding(false));
-                    s_writer.AutoFlush = true;
-                    s_filePath = path;
+                    m_writer = new StreamWriter(stream, new UTF8Encoding(false));
+                    m_writer.AutoFlush = true;
+                    m_filePath = path;
                 }
             }
             catch (Exception e)
             {
-                s_writer = null;
-                s_filePath = null;
+                m_writer = null;
+                m_filePath = null;
                 Console.Error.WriteLine("LogWrapper Init failed: " + e.Message);
             }
 
-            if (s_report == null)
+            if (m_report == null)
             {
-                s_report = new LogReport();
-                s_report.Init(REPORT_ADDRESS, REPORT_PORT);
+                m_report = new LogReport();
+                m_report.Init(REPORT_ADDRESS, REPORT_PORT);
             }
         }
     }
@@ -78,19 +78,19 @@ public static class LogWrapper
     {
         string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " [" + level + "] " + msg;
         LogReport report;
-        lock (s_lock)
+        lock (m_lock)
         {
-            if (s_writer != null)
+            if (m_writer != null)
             {
                 try
                 {
-                    s_writer.WriteLine(line);
+                    m_writer.WriteLine(line);
                 }
                 catch (Exception)
                 {
                 }
             }
-            report = s_report;
+            report = m_report;
         }
         if (report != null)
         {

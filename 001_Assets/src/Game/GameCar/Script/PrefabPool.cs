@@ -1,8 +1,8 @@
 /***********************************************
  * PrefabPool.cs
- * 按预设名缓存的对象池：车池和特效池共用
+ * 按名字缓存的对象池：车池、特效池和玩法2的对象池共用
  *
- * -- 按预设名缓存物体，回收时隐藏，取用时再显示
+ * -- 按名字缓存物体，回收时隐藏，取用时再显示
  ************************************************/
 
 using UnityEngine;
@@ -12,13 +12,12 @@ namespace CarName
 {
     public class PrefabPool
     {
-        //按预设名存放回收的物体
+        //按名字存放回收的物体
         private Dictionary<string, List<GameObject>> pool = new Dictionary<string, List<GameObject>>();
 
         /// <summary>
-        /// 取一个物体：池里有就拿出来显示，没有就加载预设创建
+        /// 取一个物体：池里有就拿出来显示，没有就新建
         /// </summary>
-        /// <param name="name">预设名（Game_03/Prefabs/下）</param>
         protected GameObject Get(string name)
         {
             List<GameObject> list;
@@ -37,6 +36,20 @@ namespace CarName
                 }
             }
 
+            GameObject copy = Create(name);
+            if (copy != null)
+            {
+                copy.SetActive(true);
+            }
+            return copy;
+        }
+
+        /// <summary>
+        /// 池里没有时新建：加载预设创建
+        /// </summary>
+        /// <param name="name">预设名（Game_03/Prefabs/下）</param>
+        protected virtual GameObject Create(string name)
+        {
             GameObject prefab = DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_03, DataTpye.Prefabs, name));
             if (prefab == null)
             {
@@ -46,25 +59,31 @@ namespace CarName
             GameObject copy = Object.Instantiate(prefab);
             //用预设名命名，回收时按名字放回
             copy.name = name;
-            copy.SetActive(true);
             return copy;
         }
 
         /// <summary>
-        /// 回收：隐藏并放回池里
+        /// 回收：隐藏并按物体名放回池里
         /// </summary>
         public void RecycleObj(GameObject obj)
         {
-            if (obj == null)
+            if (obj != null)
             {
-                return;
+                Recycle(obj.name, obj);
             }
+        }
+
+        /// <summary>
+        /// 回收：隐藏并按名字放回池里
+        /// </summary>
+        protected void Recycle(string name, GameObject obj)
+        {
             obj.SetActive(false);
             List<GameObject> list;
-            if (!pool.TryGetValue(obj.name, out list))
+            if (!pool.TryGetValue(name, out list))
             {
                 list = new List<GameObject>();
-                pool.Add(obj.name, list);
+                pool.Add(name, list);
             }
             if (!list.Contains(obj))
             {

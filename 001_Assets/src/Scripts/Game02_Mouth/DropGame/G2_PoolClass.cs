@@ -1,12 +1,13 @@
 using System.Collections.Generic;
+using CarName;
 using UnityEngine;
 
 namespace DropGame
 {
     /// <summary>
-    /// 玩法2 对象池：按 ObjType 存放预制体和回收的物体
+    /// 玩法2 对象池：按 ObjType 存放预制体，回收的物体按类型放在 PrefabPool 里
     /// </summary>
-    public class G2_PoolClass
+    public class G2_PoolClass : PrefabPool
     {
         private static G2_PoolClass instance;
 
@@ -25,8 +26,6 @@ namespace DropGame
 
         // 每种类型的预制体
         private Dictionary<ObjType, GameObject> m_prefabDic = new Dictionary<ObjType, GameObject>();
-        // 每种类型回收的物体
-        private Dictionary<ObjType, List<GameObject>> m_objPoolDic = new Dictionary<ObjType, List<GameObject>>();
         // 物体所在的层
         private Transform m_objLayer;
 
@@ -55,24 +54,15 @@ namespace DropGame
         /// </summary>
         public GameObject GetObjByType(ObjType type)
         {
-            List<GameObject> _pool;
-            if (m_objPoolDic.TryGetValue(type, out _pool))
-            {
-                while (_pool.Count > 0)
-                {
-                    GameObject _obj = _pool[_pool.Count - 1];
-                    _pool.RemoveAt(_pool.Count - 1);
-                    if (_obj != null)
-                    {
-                        return _obj;
-                    }
-                }
-            }
+            return Get(type.ToString());
+        }
 
+        protected override GameObject Create(string name)
+        {
             GameObject _prefab;
-            if (!m_prefabDic.TryGetValue(type, out _prefab) || _prefab == null)
+            if (!m_prefabDic.TryGetValue((ObjType)System.Enum.Parse(typeof(ObjType), name), out _prefab) || _prefab == null)
             {
-                Debug.LogError("G2_PoolClass: no prefab for " + type);
+                Debug.LogError("G2_PoolClass: no prefab for " + name);
                 return null;
             }
             return GameObject.Instantiate(_prefab, m_objLayer);
@@ -83,22 +73,7 @@ namespace DropGame
         /// </summary>
         public void AddToObjPool(GameObject obj, ObjType type)
         {
-            if (obj == null)
-            {
-                return;
-            }
-            obj.SetActive(false);
-
-            List<GameObject> _pool;
-            if (!m_objPoolDic.TryGetValue(type, out _pool))
-            {
-                _pool = new List<GameObject>();
-                m_objPoolDic.Add(type, _pool);
-            }
-            if (!_pool.Contains(obj))
-            {
-                _pool.Add(obj);
-            }
+            Recycle(type.ToString(), obj);
         }
     }
 }

@@ -80,7 +80,6 @@ public class ShakeEffectTool : MonoBehaviour
     {
         if (m_shakeTransform == null)
         {
-            m_shakeTransform = null;
             return;
         }
 
