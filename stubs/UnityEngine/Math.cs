@@ -111,7 +111,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random s_random = new System.Random();
+        static System.Random s_random = new System.Random();
+        /// <summary>The host may seed it for repeatable runs.</summary>
+        public static void InitState(int seed) { s_random = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : s_random.Next(min, max);
         public static float Range(float min, float max) => min + (float)s_random.NextDouble() * (max - min);
     }

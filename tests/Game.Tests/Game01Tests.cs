@@ -10,6 +10,11 @@ namespace Game.Tests
     /// <summary>Mini-game 1: hit the NPCs that do something bad (level 10005, scene Game01).</summary>
     public class Game01Tests : LevelTest
     {
+        public Game01Tests()
+        {
+            UnityEngine.Random.InitState(1);
+        }
+
         static string Sprite(string npc) => Engine.FindByName(npc, false).GetComponent<Image>().sprite.name;
 
         /// <summary>The first NPC showing that action, as a path to click.</summary>

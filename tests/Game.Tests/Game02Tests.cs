@@ -9,6 +9,11 @@ namespace Game.Tests
     /// <summary>Mini-game 2: garbage dropped from windows, sorted into slots (level 10003, scene Game02).</summary>
     public class Game02Tests : LevelTest
     {
+        public Game02Tests()
+        {
+            UnityEngine.Random.InitState(2);
+        }
+
         /// <summary>From the map (or, endless, from the level list) to the level's first difficulty, as a user does.</summary>
         void Start(bool map)
         {

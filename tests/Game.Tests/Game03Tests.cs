@@ -10,6 +10,11 @@ namespace Game.Tests
     /// <summary>Mini-game 3: press the arrow keys in the shown order to wreck the car (level 10002, scene Game03).</summary>
     public class Game03Tests : LevelTest
     {
+        public Game03Tests()
+        {
+            UnityEngine.Random.InitState(3);
+        }
+
         /// <summary>Starts the level from its difficulty button: on the map (area 1 unlocked) or in the endless list.</summary>
         void StartCar(bool map)
         {

@@ -10,6 +10,11 @@ namespace Game.Tests
     /// <summary>Mini-game 4: hit the NPC whose action matches the button (level 10006, scene Game04).</summary>
     public class Game04Tests : LevelTest
     {
+        public Game04Tests()
+        {
+            UnityEngine.Random.InitState(4);
+        }
+
         /// <summary>Starts the level from its difficulty button: on the star map (area 1 unlocked), or in the endless list.</summary>
         void Start(bool map)
         {

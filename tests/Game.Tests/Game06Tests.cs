@@ -10,6 +10,11 @@ namespace Game.Tests
     /// <summary>Mini-game 6: sort the garbage into the right bin (level 10001, scene Game06).</summary>
     public class Game06Tests : LevelTest
     {
+        public Game06Tests()
+        {
+            UnityEngine.Random.InitState(6);
+        }
+
         /// <summary>From its spot on the map (area 3 unlocked) or its item in the endless list.</summary>
         void StartGame06(bool map = true)
         {

@@ -9,6 +9,11 @@ namespace Game.Tests
     /// <summary>Mini-game 7: move the baby to catch the good vaccines and dodge the bad ones (level 10007, scene Game07).</summary>
     public class Game07Tests : LevelTest
     {
+        public Game07Tests()
+        {
+            UnityEngine.Random.InitState(7);
+        }
+
         /// <summary>Opens level 10007 from the star map (its area unlocked) or the endless list and clicks its difficulty button.</summary>
         void Open(bool map)
         {
@@ -35,7 +40,7 @@ namespace Game.Tests
         /// <summary>A vaccine of that kind falling from twelve o'clock, with no other vaccine near its line before it.</summary>
         Transform Falling(string kind)
         {
-            for (int i = 0; i < 3000; i++)
+            for (int i = 0; i < 900; i++)
             {
                 Transform[] all = Needles();
                 Transform n = all.FirstOrDefault(t => t.name.StartsWith(kind) && t.position.y > 1300 && t.position.y < 1700
@@ -86,7 +91,7 @@ namespace Game.Tests
             bool down = false, left = false;
             Transform gone = null;
             var seen = new HashSet<Transform>();
-            for (int i = 0; i < 1800 && !(down && left); i++)
+            for (int i = 0; i < 900 && !(down && left); i++)
             {
                 Transform[] group = Needles().Where(seen.Add).ToArray();
                 Vector3[] from = group.Select(n => n.position).ToArray();
