@@ -9,7 +9,7 @@ namespace Game.Tests
         /// <summary>From the star map, as a user starts it: the level's area is unlocked; the scene is then about 0.2 s old.</summary>
         void StartDoorGame()
         {
-            StartFromButtons("MapButton(Clone)#1", true, 0, 1.3f);
+            StartFromButtons("MapButton(Clone)#1", true, 1.3f);
             Assert.StartsWith("scene Game05", Show());
         }
 

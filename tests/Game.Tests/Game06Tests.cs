@@ -15,10 +15,10 @@ namespace Game.Tests
             UnityEngine.Random.InitState(6);
         }
 
-        /// <summary>From its spot on the map (area 3 unlocked) or its item in the endless list.</summary>
-        void StartGame06(bool map = true)
+        /// <summary>From its spot on the map, area 3 unlocked.</summary>
+        void StartGame06()
         {
-            StartFromButtons(map ? "MapButton(Clone)#2" : "SeleteItem(Clone)/button#6", map);
+            StartFromButtons("MapButton(Clone)#2", true);
         }
 
         static string Name() => Find<Text>("m_GarbageName").text;

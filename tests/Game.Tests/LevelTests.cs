@@ -10,15 +10,15 @@ namespace Game.Tests
     {
         /// <summary>
         /// Starts a level as a user does: its button on the star map (areas 2 and 3 unlocked) or in the level list
-        /// (endless mode unlocked), then its difficulty button.
+        /// (endless mode unlocked), then its own difficulty button.
         /// </summary>
-        protected void StartFromButtons(string levelButton, bool map, int difficulty = 0, float wait = 1.2f)
+        protected void StartFromButtons(string levelButton, bool map, float wait = 1.2f)
         {
             if (map) Save("starUnLockInfo", "<root><clue AreaID=\"1\" IsUnLock=\"1\" /><clue AreaID=\"2\" IsUnLock=\"1\" /></root>");
             else Save("UnlockIllimited", EndlessUnlocked);
             Host.Start();
             Run("click m_openGameBtn", map ? "click m_startBtn" : "click m_IllimitedBtn", "click " + levelButton);
-            Run("click LevelBtn" + difficulty + "/button", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            Run("click LevelBtn0/button", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>The number a row of digit images shows, e.g. the timer "0059" or a score "00-15".</summary>
