@@ -111,6 +111,9 @@ namespace Game.Tests
             Assert.Equal("WZ_chea1(1)", Car().GetComponent<Image>().sprite.name);
             Assert.Equal(3, Keys().Count);
             Assert.Contains("id=\"2005\" year", Saved("personalAchievementInfo"));
+            // the big attack's hit effects go back to the pool too
+            Run("wait 1.5");
+            Assert.Equal(0, Count(Show(), "E_S_4_hit"));
         }
 
         [Fact]

@@ -88,12 +88,16 @@ namespace Game.Tests
             Assert.True(Active("SignUpWindow"));
             Run("type m_accountInput abc", "click m_joinInButton");
             Assert.Contains("m_tipText \"请输入6-12位的账号!\"", Show());
-            Run("type m_accountInput player01", "type m_passwordInput secret1", "type m_confirmPasswordInput secret1", "click m_joinInButton");
+            Run("type m_accountInput player01", "type m_passwordInput secret1", "type m_confirmPasswordInput secret2", "click m_joinInButton");
+            Assert.Contains("m_tipText \"两次输入的密码不一致!\"", Show());
+            Assert.True(Active("m_signInPanel"));
+            Run("type m_confirmPasswordInput secret1", "click m_joinInButton");
             Assert.False(Active("m_signInPanel"));
             Run("click HeadIconItem2", "click m_confirmButton");
             Assert.False(Active("SignUpWindow"));
             Assert.Contains("Account=\"player01\"", Saved("playerInfoData"));
             Assert.Contains("HeadIconId=\"3\"", Saved("playerInfoData"));
+            Assert.DoesNotContain("secret1", Saved("playerInfoData"));
 
             Host.Start();
             Assert.False(Active("SignUpWindow"));

@@ -60,6 +60,7 @@ public class IntroduceWindow : UIWindow
         m_shareWechatBtn.onClick.RemoveAllListeners();
         m_shareQQBtn.onClick.RemoveAllListeners();
         m_shareSinaBtn.onClick.RemoveAllListeners();
+        closeButton.onClick.RemoveListener(CloseIntroduce);
     }
 
     public void CloseIntroduce()

@@ -35,11 +35,11 @@ public class SeleteLevelWindow : UIWindow {
         currentIndex = 0;
 		closeBtn.onClick.AddListener(OnCloseButtonClick);
       ChangeDifficultIcon();
+        ChangeCurrentLevel();
 
       InitLevelNode();
 
 		Invoke ("ResetVerticalBarValue",0.01f);
-        ChangeCurrentLevel();
         CheckIsGetNewHighScore();
 	}
     

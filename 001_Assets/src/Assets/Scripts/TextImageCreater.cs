@@ -37,7 +37,7 @@ public class TextImageCreater : MonoBehaviour {
     public void ReloadData(string data) {
         RegistAllEvent();
         for (int i = connectTrans.childCount - 1; i >= 0; i--) {
-            if (connectTrans.GetChild(i) != textPref.transform && connectTrans.GetChild(i) != imagePref.transform && connectTrans.GetChild(i).gameObject.activeInHierarchy) {
+            if (connectTrans.GetChild(i) != textPref.transform && connectTrans.GetChild(i) != imagePref.transform && connectTrans.GetChild(i).gameObject.activeSelf) {
                 connectTrans.GetChild(i).gameObject.SetActive(false);
                 if (connectTrans.GetChild(i).GetComponent<Image>()) {
                     imageInsPool.Add(connectTrans.GetChild(i).gameObject);

@@ -101,6 +101,11 @@ public class SignUpWindow : UIWindow
             ShowTip("请输入6-12位的密码!");
             return;
         }
+        if (m_passwordInput.text != m_confirmPasswordInput.text)
+        {
+            ShowTip("两次输入的密码不一致!");
+            return;
+        }
         PlayerInfoModule.PlayerAccoutInfo accountInfo = new PlayerInfoModule.PlayerAccoutInfo();
         accountInfo.m_account = m_accountInput.text;
         accountInfo.m_password = m_passwordInput.text;

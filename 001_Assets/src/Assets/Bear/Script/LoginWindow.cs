@@ -181,6 +181,9 @@ public class LoginWindow : UIWindow
         m_achievenmentBtn.onClick.RemoveListener(ClickAchievementBtn);
         m_openOrBgSound.onClick.RemoveListener(ClickOpenOrClickBgSound);
         m_openOrEffectSound.onClick.RemoveListener(ClickOpenOrCloseEffectSound);
+        m_closeSetBtn.onClick.RemoveListener(ClickCloseSetBtn);
+        m_rankCloseBtn.onClick.RemoveListener(ClickRankCloseBtn);
+        m_achievementCloseBtn.onClick.RemoveListener(ClickAchievementCloseBtn);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Cryptography;
 using System.Xml;
 using UnityEngine;
 
@@ -75,6 +76,9 @@ public class PlayerInfoModule : GameModule
 
     public void SetPlayerAccountInfo(PlayerAccoutInfo info)
     {
+        //密码只保存加盐哈希: 盐:哈希
+        byte[] salt = RandomNumberGenerator.GetBytes(16);
+        info.m_password = System.Convert.ToBase64String(salt) + ":" + System.Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(info.m_password, salt, 100000, HashAlgorithmName.SHA256, 32));
         m_accountInfo = info;
         SavePlayerInfoData();
     }

@@ -219,7 +219,7 @@ namespace CarName
         //设置按键数量
         public void ForKeyImageNum(int num)
         {
-            for (int i = maxLength - num, j = maxLength; j >= maxLength + i; j--)
+            for (int i = maxLength - num, j = maxLength; j > maxLength - i; j--)
             {
                 this.keyDic["Key" + j].gameObject.SetActive(false);
             }

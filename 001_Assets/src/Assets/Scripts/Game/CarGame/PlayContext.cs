@@ -232,21 +232,25 @@ namespace CarName
             temp1.transform.SetParent(transform);
             temp1.transform.localPosition = new Vector3(0, 127, 0);
             temp1.transform.localScale = new Vector3(1, 1, 1);
+            StartCoroutine(RecyEffect(temp1));
             yield return new WaitForSeconds(0.1f);
             GameObject temp2 = Effectpool.GetInstance().GetEffect(name);
             temp2.transform.SetParent(transform);
             temp2.transform.localPosition = new Vector3(252, 127, 0);
             temp2.transform.localScale = new Vector3(1, 1, 1);
+            StartCoroutine(RecyEffect(temp2));
             yield return new WaitForSeconds(0.1f);
             GameObject temp3 = Effectpool.GetInstance().GetEffect(name);
             temp3.transform.SetParent(transform);
             temp3.transform.localPosition = new Vector3(222, -124, 0);
             temp3.transform.localScale = new Vector3(1, 1, 1);
+            StartCoroutine(RecyEffect(temp3));
             yield return new WaitForSeconds(0.1f);
             GameObject temp4 = Effectpool.GetInstance().GetEffect(name);
             temp4.transform.SetParent(transform);
             temp4.transform.localPosition = new Vector3(-78, -124, 0);
             temp4.transform.localScale = new Vector3(1, 1, 1);
+            StartCoroutine(RecyEffect(temp4));
         }
 
         IEnumerator RecyEffect(GameObject obj)

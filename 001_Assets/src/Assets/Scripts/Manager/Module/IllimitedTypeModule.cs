@@ -47,7 +47,7 @@ public class IllimitedTypeModule : GameModule
             int _overTimes = int.Parse(elem.GetAttribute("OverTimes"));
 
             UnlockIllimitedLevelOnce _unlockLevel = new UnlockIllimitedLevelOnce(_areaId, _levelID, _overTimes);
-            m_UnlockIllimitedLevelDic.Add(_levelID , _unlockLevel);
+            m_UnlockIllimitedLevelDic.Add(_areaId * 10 + _levelID , _unlockLevel);
         }
     }
 

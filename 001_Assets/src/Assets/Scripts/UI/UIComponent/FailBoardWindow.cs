@@ -13,7 +13,7 @@ public class FailBoardWindow : MonoBehaviour
 		Dictionary<string, System.Object> parms = new Dictionary<string, System.Object>() {{"GameFail_"+SceneManager.GetActiveScene().name, 1}};
         TakingDataManage.OnEvent("GameFail_" + SceneManager.GetActiveScene().name, parms);
 		transform.SetParent(FindObjectOfType<CanvasTarget>().transform);
-		GetComponent<RectTransform>().localPosition = Vector3.one;
+		GetComponent<RectTransform>().localPosition = Vector3.zero;
         GetComponent<RectTransform>().localScale = Vector3.one;
 
         Info.text = GameModuleManager.getInstance().GetModule<GameLevelModule>().getCurrentLevelInfo();

@@ -77,9 +77,11 @@ public class MessageManager : MonoBehaviour
         }
         if (m_MessageMap.ContainsKey(_id))
         {
-            for (int i = 0; i < m_MessageMap[_id].Count; i++)
+            //复制一份再发，监听者在回调里移除自己时不跳过后面的
+            List<MessageUnion> list = new List<MessageUnion>(m_MessageMap[_id]);
+            for (int i = 0; i < list.Count; i++)
             {
-                MessageUnion mu = m_MessageMap[_id][i];
+                MessageUnion mu = list[i];
                 mu.GetDelegate().Invoke(msg);
             }
         }

@@ -26,13 +26,14 @@ namespace DoorGame
         }
         IEnumerator AnimationPlay()
         {
-            for (int i = 0; i <= m_sprit.Count - 1; i++)
+            while (m_sprit.Count > 0)
             {
-                m_image.sprite = m_sprit[i];
-                yield return new WaitForSeconds(0.25f);
+                for (int i = 0; i <= m_sprit.Count - 1; i++)
+                {
+                    m_image.sprite = m_sprit[i];
+                    yield return new WaitForSeconds(0.25f);
+                }
             }
-
-            yield return StartCoroutine(AnimationPlay());
         }
 
         public void OnPointerDown(PointerEventData eventData)

@@ -54,7 +54,7 @@ namespace CarName
             for (int i = 0; i < currentNumberList.Count; i++)
             {
                 int j = NumberList.Count - 1 - i;
-                if(j > 0)
+                if(j >= 0)
                 {
                     NumberList[j].sprite = GetSpriteResources(currentNumberList[i]);
                     //添加弹跳效果

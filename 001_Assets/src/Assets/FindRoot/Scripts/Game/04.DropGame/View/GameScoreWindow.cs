@@ -70,8 +70,12 @@ public class GameScoreWindow : MonoBehaviour
                 m_scoreList[i].sprite = m_scoreSprite[j];
                 m_scoreList[i].SetNativeSize();
             }
-            m_scoreList[_list.Count].sprite = Resources.Load<Sprite>("ui/Sprites/num/fuhao");
-            m_scoreList[_list.Count].SetNativeSize();
+            //位数占满时没有负号的位置
+            if (_list.Count < m_scoreList.Count)
+            {
+                m_scoreList[_list.Count].sprite = Resources.Load<Sprite>("ui/Sprites/num/fuhao");
+                m_scoreList[_list.Count].SetNativeSize();
+            }
         }
     }
     /// <summary>
