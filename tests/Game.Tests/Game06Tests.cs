@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -74,6 +76,20 @@ namespace Game.Tests
             Assert.Equal(7, Score());
             Assert.Equal(name, Name());
             Assert.Equal(start, Piece());
+        }
+
+        [Fact]
+        public void EveryPieceOfTheTableComesUpInTurn()
+        {
+            StartGame06();
+            HashSet<string> names = new HashSet<string> { Name() };
+            for (int i = 0; i < 20; i++)
+            {
+                Drop(RightLid());
+                names.Add(Name());
+            }
+            string table = File.ReadAllText(Path.Combine(Resources.Root, "txt/G6Garbage.xml"));
+            Assert.Equal(Regex.Matches(table, "GarbageName=\"(\\w+)\"").Select(m => m.Groups[1].Value).OrderBy(n => n), names.OrderBy(n => n));
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace DropGame
             {
                 GameSuccess();
             }
-            if (m_G6DrapControllerManager.m_GameScore < m_GameLevelInfo.m_TotalScore)
+            else
             {
                 GameFail();
             }
@@ -82,10 +82,10 @@ namespace DropGame
             }
             else
             {
+                ShowScoreBoardWindow(true);
                 _levelID += 1;
                 m_GameLevelModule.SetCurrentLevelInfo(_levelID);
                 m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
-                ShowScoreBoardWindow(true);
             }
         }
         private void GameFail()

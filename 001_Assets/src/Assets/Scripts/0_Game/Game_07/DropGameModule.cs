@@ -146,7 +146,7 @@ public class DropGameModule : GameModule
             DropGame.LevelData data = new DropGame.LevelData();
 
             data.m_levelNum = int.Parse(item.GetAttribute(LEVEL_NUM));
-            data.m_npcInstanceMinSpeed = float.Parse(item.GetAttribute(GARBAGE_SPPED));
+            data.m_garbageSpeed = float.Parse(item.GetAttribute(GARBAGE_SPPED));
             data.m_realDropNpcNum = int.Parse(item.GetAttribute(REAL_DROP_NPC_NUM));
             data.m_maxNpcNum = int.Parse(item.GetAttribute(MAX_NPC_NUM));
             data.m_npcInstanceMinSpeed = float.Parse(item.GetAttribute(NPC_INS_MIN_SPEED));

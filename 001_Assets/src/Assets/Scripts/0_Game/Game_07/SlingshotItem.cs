@@ -199,7 +199,14 @@ namespace DropGame
         public void OnPointerUp(PointerEventData eventData)
         {
             m_isLoadingBullet = false;
-
+            if (!m_isAiming)
+            {
+                ChangeDanGongAnim(0);
+                if (m_norRunCoroutine != null)
+                {
+                    StopCoroutine(m_norRunCoroutine);
+                }
+            }
         }
         /// <summary>
         /// 状态切换

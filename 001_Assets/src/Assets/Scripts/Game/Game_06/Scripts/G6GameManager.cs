@@ -117,7 +117,7 @@ public class G6GameManager : MonoBehaviour
             }
         }
 
-        int _randomIndex = Random.Range(0, m_G6GameMoudle.GetDataLangth() - 2);
+        int _randomIndex = Random.Range(0, indexList.Count);
         m_CacheIndex = indexList[_randomIndex];
         GarbageOnce _data = m_G6GameMoudle.GetGarbageByID(indexList[_randomIndex]);
         if (_data != null)
@@ -144,7 +144,7 @@ public class G6GameManager : MonoBehaviour
         {
             GameSuccess();
         }
-        if (m_G6ContrallerManager.m_GameScore < m_GameLevelInfo.m_TotalScore)
+        else
         {
             GameFail();
         }
@@ -177,12 +177,12 @@ public class G6GameManager : MonoBehaviour
         }
         else
         {
+            ShowScoreBoardWindow(true);
+
             // 进入下一关
             _totalLevels += 1;
             m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
             m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
-
-            ShowScoreBoardWindow(true);
         }
     }
     /// <summary>

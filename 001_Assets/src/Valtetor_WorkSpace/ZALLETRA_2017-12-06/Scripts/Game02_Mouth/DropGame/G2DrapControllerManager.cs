@@ -77,10 +77,7 @@ namespace DropGame
         {
             if (!m_IsHtiTarget)
             {
-                if (m_HitQuad.transform == null)
-                {
-                    return;
-                }
+                return;
             }
 
             StopCoroutine("MoveFallowMouse");
