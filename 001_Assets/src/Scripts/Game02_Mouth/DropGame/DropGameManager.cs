@@ -651,8 +651,7 @@ namespace DropGame
                 {
                     GameSuccess();
                 }
-
-                if (m_GameScore < m_DifficultInfo.m_DifficultScoreList[0])
+                else
                 {
                     GameFail();
                 }
@@ -682,11 +681,11 @@ namespace DropGame
             }
             else
             {
+                ShowScoreBoardWindow(true);
+
                 GameModuleManager.getInstance().GetModule<GameLevelModule>().SetCurrentLevelInfo(m_CurrentID);
 
                 m_DifficultInfo = GameModuleManager.getInstance().GetModule<GameLevelModule>().GetDifficultInfo();
-
-                ShowScoreBoardWindow(true);
             }
 
           
