@@ -14,7 +14,7 @@ namespace Player
         {
             LevelUI ui = BuildLevelUI();
 
-            // 疫苗预制体：针头脚本（好坏、每帧速度）和触发盒子
+            // 疫苗预制体：针头脚本（好坏、每秒速度）和触发盒子
             G7Vaccine("Game_07/Sprite/GoodVaccine_1", NeedleType.GoodNeedle);
             G7Vaccine("Game_07/Sprite/GoodVaccine_2", NeedleType.GoodNeedle);
             G7Vaccine("Game_07/Sprite/BadVaccine_1", NeedleType.BadNeedle);
@@ -49,7 +49,7 @@ namespace Player
             if (prefab.GetComponents<NeedleGrid>().Length > 0) return;
             NeedleGrid needle = prefab.AddComponent<NeedleGrid>();
             needle.m_NeedleType = type;
-            needle.m_EmissionSpeed = 10;
+            needle.m_EmissionSpeed = 300;
             prefab.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -73,6 +74,14 @@ namespace Game.Tests
             return Frame();
         }
 
+        /// <summary>A group's needles share out the screen's width: the k-th lies in the k-th of as many equal parts, from 50 on.</summary>
+        static void Spread(IEnumerable<float> places, float width)
+        {
+            float[] at = places.ToArray();
+            float part = width / at.Length;
+            for (int k = 0; k < at.Length; k++) Assert.InRange(at[k], 50 + k * part, 50 + (k + 1) * part);
+        }
+
         void WaitForBoard()
         {
             for (int i = 0; i < 70 && !Active("ScoreBoardWindow"); i++) Run("wait 1");
@@ -103,6 +112,7 @@ namespace Game.Tests
                     down = true;
                     Assert.Equal("Good Bad", Kinds(group));
                     Assert.All(from, p => Assert.True(p.y >= 1900));
+                    Spread(from.Select(p => p.x), 1080);
                     gone = gone ?? group[0];
                 }
                 else
@@ -111,6 +121,7 @@ namespace Game.Tests
                     left = true;
                     Assert.Equal("Good Bad Good", Kinds(group));
                     Assert.All(from, p => Assert.True(p.x > 1280 && p.y == 1720));
+                    Spread(from.Select(p => p.x - 1280), 1920);
                 }
             }
             Assert.True(down && left);
@@ -118,6 +129,23 @@ namespace Game.Tests
             // 飞出背景的疫苗被销毁
             Run("wait 7");
             Assert.True(gone == null);
+        }
+
+        [Fact]
+        public void OnADeviceThatWritesDecimalsWithACommaTheBabyAnimatesAtTheSamePace()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Open(true);
+                Assert.Equal("Wait_1", WaitForFrame("Wait_1"));
+                Assert.Equal("Wait_2", WaitForFrame("Wait_2"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

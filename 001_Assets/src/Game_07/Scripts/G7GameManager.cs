@@ -75,6 +75,7 @@ public class G7GameManager : MonoBehaviour {
         m_G7GameModule.InitDate();
         m_G7GameController.InitCtrl();
 
+        m_IsContinue = false;
         GameContinue();
         m_G7LevelOnce = m_G7GameModule.GetG7LevelOnceByID(m_GameLevelInfo.level);
 
@@ -121,19 +122,25 @@ public class G7GameManager : MonoBehaviour {
 
     IEnumerator RandomNeedleGroup()
     {
-        while (!m_IsPausl)
+        while (true)
         {
             yield return new WaitForSeconds(m_G7LevelOnce.m_IntervalsTime);
-            RandomVaccineGroup();
+            if (!m_IsPausl)
+            {
+                RandomVaccineGroup();
+            }
         }
     }
 
     IEnumerator AddScore()
     {
-        while (!m_IsPausl)
+        while (true)
         {
             yield return new WaitForSeconds(m_G7LevelOnce.m_ScoreTime);
-            m_G7GameController.AddScore(m_G7LevelOnce.m_AddScore);
+            if (!m_IsPausl)
+            {
+                m_G7GameController.AddScore(m_G7LevelOnce.m_AddScore);
+            }
         }
     }
 

@@ -50,7 +50,7 @@ public class NeedleGrid : MonoBehaviour
         {
             return;
         }
-        transform.Translate(Vector3.down * m_EmissionSpeed);
+        transform.Translate(Vector3.down * m_EmissionSpeed * Time.deltaTime);
     }
 
 

@@ -15,13 +15,13 @@ public class G7GameTool : MonoBehaviour
             case EmissionType.Nine:
                 return 90;
             case EmissionType.One_Fifteen:
-                return 45;
-            case EmissionType.Four_Fifteen:
-                return 135;
-            case EmissionType.Seven_Fifteen:
-                return -135;
-            case EmissionType.Ten_Fifteen:
                 return -45;
+            case EmissionType.Four_Fifteen:
+                return -135;
+            case EmissionType.Seven_Fifteen:
+                return 135;
+            case EmissionType.Ten_Fifteen:
+                return 45;
             default:
                 return 0;
         }

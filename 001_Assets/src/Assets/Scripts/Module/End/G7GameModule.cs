@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 
 public class G7GameModule:GameModule
 {
@@ -79,8 +80,8 @@ public class G7GameModule:GameModule
 					needleTypeList.Add((NeedleType)(int.Parse(str[i])));
 				}
 				EmissionType needleType = (EmissionType)System.Enum.Parse(typeof(EmissionType), secondEle.GetAttribute("NeedleDircetion"), true);
-                float needleMinSpeed = float.Parse(secondEle.GetAttribute("NeedleMinSpeed"));
-                float needleMaxSpeed = float.Parse(secondEle.GetAttribute("NeedleMaxSpeed"));
+                float needleMinSpeed = float.Parse(secondEle.GetAttribute("NeedleMinSpeed"), CultureInfo.InvariantCulture);
+                float needleMaxSpeed = float.Parse(secondEle.GetAttribute("NeedleMaxSpeed"), CultureInfo.InvariantCulture);
 				int weight = int.Parse(secondEle.GetAttribute("Weight"));
                 NeedleGroupOnce solidOnce = new NeedleGroupOnce(needleID, needleTimes, needleTypeList, needleType, needleMinSpeed, needleMaxSpeed, weight);
 				dic.Add(needleID,solidOnce);
@@ -106,7 +107,7 @@ public class G7GameModule:GameModule
                 int aniNum = int.Parse(secondEle.GetAttribute("AniNum"));
                 BabyAniType babyAniType = (BabyAniType)System.Enum.Parse(typeof(BabyAniType), secondEle.GetAttribute("AniType"), true);
                 List<string> aniFrame = secondEle.GetAttribute("AniFrame").Split(';').ToList<string>();
-                float timeF = float.Parse(secondEle.GetAttribute("AniTime"));
+                float timeF = float.Parse(secondEle.GetAttribute("AniTime"), CultureInfo.InvariantCulture);
                 BabyAni solidOnce = new BabyAni(aniIndex, aniNum, babyAniType, aniFrame,timeF);
                 dic.Add(babyAniType,solidOnce);
             }

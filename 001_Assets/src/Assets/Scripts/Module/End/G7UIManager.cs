@@ -69,7 +69,7 @@ public class G7UIManager : MonoBehaviour
 				posList.Add(_item);
 				break;
 			} else {
-                baseNum = _item + baseNum;
+                baseNum += offely;
 				posList.Add (_item);
 			}
 		}

@@ -26,6 +26,7 @@ public class G7GameController : MonoBehaviour {
     public void InitCtrl()
     {
         m_Ratio = m_ScreenWidth / Screen.width;
+        m_GameScore = 0;
         BabyGrid.instance.m_InjectionEvent += AddScore;
     }
 
