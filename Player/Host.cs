@@ -36,14 +36,14 @@ namespace Player
             {
                 case "show": m_out.Write(Show()); break;
                 case "click" when words.Length > 1: Click(words[1]); break;
-                case "drag" when words.Length > 3: Drag(words[1], Number(words[2]), Number(words[3])); break;
+                case "drag" when words.Length > 3 && Number(words[2], out float x) && Number(words[3], out float y): Drag(words[1], x, y); break;
                 case "type" when words.Length > 1: Type(words[1], string.Join(" ", words.Skip(2))); break;
-                case "wait" when words.Length > 1: Engine.Run(Number(words[1])); break;
+                case "wait" when words.Length > 1 && Number(words[1], out float seconds): Engine.Run(seconds); break;
                 default: m_out.WriteLine("commands: show | click NAME | drag NAME X Y | type NAME TEXT | wait SECONDS | quit"); break;
             }
         }
 
-        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+        static bool Number(string s, out float f) => float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out f);
 
         GameObject Find(string name)
         {

@@ -66,6 +66,7 @@ class LogReport
         {
             Update();
         }    
+        m_socket.Close();
     }
 
     void Update()
@@ -108,6 +109,7 @@ class LogReport
             {
                 LogWrapper.LogError("LogReport ERROR m_readList.Count > 0");
                 Reset();
+                return;
             }
         
             //发送
@@ -160,6 +162,7 @@ class LogReport
         catch (SocketException e)
         {
             LogWrapper.LogError("LogReport Connector Check " + e.Message);
+            m_socket.Close();
             m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             m_socket.Blocking = false;
             m_b_connecting = false;
@@ -203,6 +206,12 @@ class LogReport
 
         m_b_connected = false;
         m_b_connecting = false;
+
+        //发了一半的包在新连接上从头重发
+        if (m_send_packet != null && m_send_packet.send_length < m_send_packet.buff.Length)
+        {
+            m_send_packet.send_length = 0;
+        }
     }
     private struct LogMsg
     {
@@ -268,7 +277,7 @@ class LogReport
         }
         catch (SocketException e)
         {
-            if (e.ErrorCode == 10035 || e.ErrorCode == 997)
+            if (e.SocketErrorCode == SocketError.WouldBlock || e.SocketErrorCode == SocketError.IOPending)
             {
                 return false;
             }
