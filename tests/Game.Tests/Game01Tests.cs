@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -152,7 +153,13 @@ namespace Game.Tests
             Assert.Equal("0010", Digits("G4GameCountDown"));
             Run("wait 9");
             Assert.False(Active("ScoreBoardWindow"));
-            Run("wait 2");
+            // the level ends once: one win reported, one board
+            var printed = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(printed);
+            try { Run("wait 2"); }
+            finally { Console.SetOut(console); }
+            Assert.Equal(1, Count(printed.ToString(), "event GameWin_Game01"));
             Assert.True(Active("winTitle"));
             Assert.False(Active("m_adRoot"));
 

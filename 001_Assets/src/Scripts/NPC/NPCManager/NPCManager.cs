@@ -114,9 +114,7 @@ public class NPCManager : MonoBehaviour {
 
 	public void gameOver(){
 		flag = false;
-		for (int i = 0; i < npclist.Count; i++){
-			StopPlayerAction(npclist[i]);
-		}
+		StopPlayerAction(null);  //所有NPC各归位一次
 
 		if (m_levelManager.scoreModule.getCurrentScore() >= curGameInfo.m_DifficultScoreList[0] && Consts.IS_MAPTYPE){
 			m_levelManager.GameSuccessed();
@@ -153,6 +151,7 @@ public class NPCManager : MonoBehaviour {
 		}
 
 
+		G4GameCountDown.instance.countDownEvent -= this.gameOver;  //续玩时不重复注册
 		G4GameCountDown.instance.countDownEvent += this.gameOver;
 			
 
@@ -319,6 +318,8 @@ public class NPCManager : MonoBehaviour {
 			if(maxIndex < npclist.Count){
 				maxIndex++;
 				CheckChangeState(state);
+			}else{
+				maxIndex = 0;  //查找失败也将索引归位
 			}
 		}
 	}
@@ -452,7 +453,7 @@ public class NPCManager : MonoBehaviour {
 	IEnumerator ExecuteMaxiamlTime(){
 		m_maximalTimeHitNum = 0;
 		int NPCCount = 0;
-		while(NPCCount <= Level01Consts.MAXIMAL_DURTATION_COUNT){
+		while(NPCCount < Level01Consts.MAXIMAL_DURTATION_COUNT){
 			NPCCount++;
 			CheckChangeState(NPCStateEnum.maximal);
 			yield return new WaitForSeconds(UnityEngine.Random.Range(Level01Consts.MAXIMAL_MIN_TIME,Level01Consts.MAXIMAL_MAX_TIME));

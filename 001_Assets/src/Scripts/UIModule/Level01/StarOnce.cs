@@ -144,10 +144,12 @@ public class StarOnce : MonoBehaviour
                 m_StarZoom = true;
             }
         }
-        if (transform.localScale.x < 1f && transform.localScale.y < 1f)
+        if (m_StarZoom && transform.localScale.x < 1.01f && transform.localScale.y < 1.01f)
         {
             transform.localScale = Vector3.one;
             m_CanWave = false;
+            m_StarZoom = false;
+            return;
         }
         if (m_StarZoom == false)
         {

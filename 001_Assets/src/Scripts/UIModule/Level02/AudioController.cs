@@ -78,12 +78,12 @@ public class AudioController : MonoBehaviour
         {
             case -1:
                 prefab = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_kaiguan", typeof(Sprite)); //kai
-                objNew = Instantiate(prefab) as Sprite;
+                objNew = prefab as Sprite;
                 m_btn.transform.GetComponent<Image>().sprite = objNew;
                 break;
             case 1:
                 prefab = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_guan", typeof(Sprite));//guan
-                objNew = Instantiate(prefab) as Sprite;
+                objNew = prefab as Sprite;
                 m_btn.transform.GetComponent<Image>().sprite = objNew;
                 break;
             default:

@@ -57,9 +57,6 @@ public class SetWindow : MonoBehaviour
     {
         m_AreaID = _areaIndex;
         m_LevelID = _levelIndex;
-        Dictionary<string, object> parameters = new Dictionary<string, object>();
-        parameters.Add("GameStart_" + SceneManager.GetActiveScene().name, 1);
-        TakingDataManage.OnEvent("GameStart_" + SceneManager.GetActiveScene().name, parameters);
         m_startTime = System.DateTime.Now;
         m_set_Btn.onClick.AddListener(OnSetButtonClick);
         m_home_Btn.onClick.AddListener(OnHomeButtonClick);

@@ -110,7 +110,11 @@ public class LevelManager01 : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.5f);
         lockUIwindow.SetActive(false);
-        scoreModule.CalculateScore();
+        //奖杯加成只算一次：续玩后的分数已经带着加成
+        if (!m_isContinue)
+        {
+            scoreModule.CalculateScore();
+        }
         scoreBoard.GetComponent<ScoreBoardWindow>().carGameEvent += continueGame;
         scoreBoard.SetActive(true);
         
