@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -29,6 +30,9 @@ namespace Game.Tests
         int Shown() => Npcs().Where(n => n.StartsWith("Action")).Select(n => n[6] - '0').FirstOrDefault();
 
         int Count(string what) => Npcs().Count(n => n == what);
+
+        /// <summary>The frame (1 or 2) each idle NPC shows, in the order show lists them.</summary>
+        string IdleFrames() => string.Concat(Regex.Matches(Show(), @"Npc\(Clone\) <g4npc\d_idleAction_(\d)>").Select(m => m.Groups[1].Value));
 
         /// <summary>The score, as the star bar shows it (150 fills it).</summary>
         static int Score() => (int)Math.Round(Find<Slider>("m_StarSlider").value * 150);
@@ -62,6 +66,35 @@ namespace Game.Tests
             Assert.Equal(new Vector3(-300, 0, 0), At("NpcRow2/Npc(Clone)", 1));
             Assert.Equal(new Vector3(300, 0, 0), At("NpcRow2/Npc(Clone)", 3));
             Assert.False(Active("NpcRow3/Npc(Clone)"));
+        }
+
+        [Fact]
+        public void OnADeviceWithCommaDecimalsTheNpcsKeepTheirTimes()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Start(true);
+                // ready for 1.5 s (g4_GridInfo), then the action shows
+                Assert.Equal(1, Count("ReadyAction"));
+                Run("wait 1.5");
+                Assert.Equal(0, Count("ReadyAction"));
+                Assert.InRange(Shown(), 1, 3);
+                // an idle NPC changes its frame every 0.2 s (g4_NpcAnim)
+                int changes = 0;
+                for (int i = 0; i < 10; i++)
+                {
+                    string frames = IdleFrames();
+                    Run("wait 0.1");
+                    if (IdleFrames() != frames) changes++;
+                }
+                Assert.InRange(changes, 4, 10);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -100,6 +133,27 @@ namespace Game.Tests
             for (; !Active("NpcRow2/Npc(Clone)"); Run("wait 0.5")) Assert.Equal(3, Count("idleAction"));
             Run("wait 0.1");
             Assert.Equal(2, Count("ReadyAction"));
+        }
+
+        [Fact]
+        public void AfterAHitWhoseDrawsAllFallOnBusyNpcsTheNextHitStillReadiesOne()
+        {
+            Start(true);
+            for (int hits = 0; hits < 6; hits++)
+            {
+                Run("wait 0.1");
+                Play(Score() + 10);
+            }
+            // round 1: six NPCs, two of them show their actions
+            while (!Active("NpcRow2/Npc(Clone)")) Run("wait 0.1");
+            while (Npcs().Count(n => n.StartsWith("Action")) < 2) Run("wait 0.1");
+            // with this seed the seven draws after the hit all fall on the hit NPC and the other one showing its action
+            UnityEngine.Random.InitState(13919);
+            Run("click ActionButton" + Shown());
+            Assert.Equal(0, Count("ReadyAction"));
+            // hitting the other one: its first draw falls on it again, the next ones find an idle NPC
+            Run("wait 1", "click ActionButton" + Shown());
+            Assert.Equal(1, Count("ReadyAction"));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public delegate void G4RoundFinishHangle(G4RoundInfo roundInfo,bool isFinish);
 public delegate void G4WaveFinishHangle(int Wave);
@@ -55,6 +56,12 @@ public class G4GameModule : GameModule
 
         //获取要读取的XML配置表等级 
         m_NowLevel = gameLevelInfo.m_DifficultID+1;
+        m_currentRound = 0;
+        m_currentWave = 0;
+        m_actionCount = 0;
+        m_runActionCount = 0;
+        m_totalWave = 0;
+        m_AllCountScore = 0;
         m_currentRoundInfo = getRoundInfo();
        
         m_currentScore = 0;
@@ -245,9 +252,9 @@ public class G4GameModule : GameModule
                 _g4RoundInfo.roundIndex = int.Parse(xml.GetAttribute("RoundIndex"));
                 _g4RoundInfo.waveCount = int.Parse(xml.GetAttribute("WaveCount"));
                 _g4RoundInfo.actionCount = int.Parse(xml.GetAttribute("ActionCount"));
-                _g4RoundInfo.readyTime = float.Parse(xml.GetAttribute("ReadyTime"));
+                _g4RoundInfo.readyTime = float.Parse(xml.GetAttribute("ReadyTime"), CultureInfo.InvariantCulture);
                 _g4RoundInfo.readyCount = int.Parse(xml.GetAttribute("ReadyCount"));
-                _g4RoundInfo.m_ChangeTime = float.Parse(xml.GetAttribute("ChangeTime"));
+                _g4RoundInfo.m_ChangeTime = float.Parse(xml.GetAttribute("ChangeTime"), CultureInfo.InvariantCulture);
                 _g4OverAllInfo.m_G4RoundInfoDic.Add(_g4RoundInfo.roundIndex, _g4RoundInfo);      //根据回合Id Key 加入每个回合的数据结构
             }                                                                                    //根据关卡ID key加入每个关卡的所有信息
             m_G4OverAllInfoDic.Add(_g4OverAllInfo.m_InfoIndex, _g4OverAllInfo);
@@ -267,7 +274,7 @@ public class G4GameModule : GameModule
             G4NodeInfo _g4NodeInfo = new G4NodeInfo();
             _g4NodeInfo.nodeId = int.Parse(xml.GetAttribute("NodeID")); 
             string[] str = xml.GetAttribute("NodePos").Split(';');
-            _g4NodeInfo.localPosition = new Vector3(float.Parse(str[0].ToString()), float.Parse(str[1].ToString()), float.Parse(str[2].ToString()));
+            _g4NodeInfo.localPosition = new Vector3(float.Parse(str[0].ToString(), CultureInfo.InvariantCulture), float.Parse(str[1].ToString(), CultureInfo.InvariantCulture), float.Parse(str[2].ToString(), CultureInfo.InvariantCulture));
             m_G4NodeInfoDic.Add(_g4NodeInfo.nodeId, _g4NodeInfo);
         }
     }

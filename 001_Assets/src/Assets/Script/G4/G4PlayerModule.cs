@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 public class G4AnimData
@@ -52,7 +53,7 @@ public class G4PlayerModule : GameModule
                 var anisString = ani.GetAttribute("ani");
                 var anisStringArr = anisString.Split(';');
                 data.m_anis = new List<string>(anisStringArr);
-                float speed = float.Parse(ani.GetAttribute("speed"));
+                float speed = float.Parse(ani.GetAttribute("speed"), CultureInfo.InvariantCulture);
                 data.m_changeTime = (speed);
                 _g4PlayerAniInfo.m_playerAnis.Add(data.m_anitype, data);
             }

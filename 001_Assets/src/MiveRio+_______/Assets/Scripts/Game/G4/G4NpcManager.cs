@@ -235,6 +235,10 @@ public class G4NpcManager : MonoBehaviour
                 m_repeatCount++;
                 ExecuteReadyAction();
             }
+            else
+            {
+                m_repeatCount = 0;
+            }
         }
     }
 
