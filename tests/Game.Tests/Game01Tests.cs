@@ -84,6 +84,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnADeviceWithCommaDecimalsTheNpcsAnimateAtTheSamePace()
+        {
+            // an NPC changes its frame every 0.2 s (playerAni)
+            WithCommaDecimals(() =>
+            {
+                StartFromButtons("MapButton(Clone)#6", true);
+                Assert.InRange(Changes(() => Sprite("NpcPos3/NPC(Clone)")), 4, 10);
+            });
+        }
+
+        [Fact]
         public void HittingARealNpcScoresMissingItOrHittingAFakeOneCosts()
         {
             StartFromButtons("MapButton(Clone)#6", true);

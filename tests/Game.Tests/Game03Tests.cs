@@ -68,6 +68,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnADeviceWithCommaDecimalsThePlayerAnimatesAtTheSamePace()
+        {
+            // the player changes its frame every 0.1 s (g3_CarAni)
+            WithCommaDecimals(() =>
+            {
+                StartCar(true);
+                Assert.InRange(Changes(() => Sprite("CarStage/Player")), 6, 10);
+            });
+        }
+
+        [Fact]
         public void RightButtonsLightTheKeysAndShakeTheCarAWrongOneRestartsTheGroupAndCostsALife()
         {
             StartCar(false);

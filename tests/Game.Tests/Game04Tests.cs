@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -71,9 +70,7 @@ namespace Game.Tests
         [Fact]
         public void OnADeviceWithCommaDecimalsTheNpcsKeepTheirTimes()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            WithCommaDecimals(() =>
             {
                 Start(true);
                 // ready for 1.5 s (g4_GridInfo), then the action shows
@@ -82,19 +79,8 @@ namespace Game.Tests
                 Assert.Equal(0, Count("ReadyAction"));
                 Assert.InRange(Shown(), 1, 3);
                 // an idle NPC changes its frame every 0.2 s (g4_NpcAnim)
-                int changes = 0;
-                for (int i = 0; i < 10; i++)
-                {
-                    string frames = IdleFrames();
-                    Run("wait 0.1");
-                    if (IdleFrames() != frames) changes++;
-                }
-                Assert.InRange(changes, 4, 10);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+                Assert.InRange(Changes(IdleFrames), 4, 10);
+            });
         }
 
         [Fact]
@@ -145,8 +131,8 @@ namespace Game.Tests
                 Play(Score() + 10);
             }
             // round 1: six NPCs, two of them show their actions
-            while (!Active("NpcRow2/Npc(Clone)")) Run("wait 0.1");
-            while (Npcs().Count(n => n.StartsWith("Action")) < 2) Run("wait 0.1");
+            for (int i = 0; i < 100 && !Active("NpcRow2/Npc(Clone)"); i++) Run("wait 0.1");
+            for (int i = 0; i < 100 && Npcs().Count(n => n.StartsWith("Action")) < 2; i++) Run("wait 0.1");
             // with this seed the seven draws after the hit all fall on the hit NPC and the other one showing its action
             UnityEngine.Random.InitState(13919);
             Run("click ActionButton" + Shown());

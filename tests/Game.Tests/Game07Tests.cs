@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -134,18 +133,12 @@ namespace Game.Tests
         [Fact]
         public void OnADeviceThatWritesDecimalsWithACommaTheBabyAnimatesAtTheSamePace()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            WithCommaDecimals(() =>
             {
                 Open(true);
                 Assert.Equal("Wait_1", WaitForFrame("Wait_1"));
                 Assert.Equal("Wait_2", WaitForFrame("Wait_2"));
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Player;
@@ -56,6 +57,28 @@ namespace Game.Tests
             GameObject go = Engine.FindByName(name, true);
             Assert.NotNull(go);
             return go.GetComponent<T>();
+        }
+
+        /// <summary>Runs the steps as on a device whose locale writes decimals with a comma.</summary>
+        protected static void WithCommaDecimals(Action steps)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { steps(); }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
+        /// <summary>How often what is seen changes over ten frames of 0.1 s.</summary>
+        protected int Changes(Func<string> seen)
+        {
+            int changes = 0;
+            for (int i = 0; i < 10; i++)
+            {
+                string before = seen();
+                Run("wait 0.1");
+                if (seen() != before) changes++;
+            }
+            return changes;
         }
 
         public void Dispose()

@@ -9,6 +9,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 namespace CarName
 {
@@ -40,7 +41,7 @@ namespace CarName
                 car_Info.mAniName = aniStrings;
 
                 //切换动画速度
-                car_Info.mChangeTime = float.Parse(xmlCar.GetAttribute("speed"));
+                car_Info.mChangeTime = float.Parse(xmlCar.GetAttribute("speed"), CultureInfo.InvariantCulture);
 
                 mCarAnis.Add(car_Info.mCarAniType, car_Info);
             }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
+using System.Globalization;
 
 public class DropGameModule : GameModule
 {
@@ -146,19 +147,19 @@ public class DropGameModule : GameModule
             DropGame.LevelData data = new DropGame.LevelData();
 
             data.m_levelNum = int.Parse(item.GetAttribute(LEVEL_NUM));
-            data.m_garbageSpeed = float.Parse(item.GetAttribute(GARBAGE_SPPED));
+            data.m_garbageSpeed = float.Parse(item.GetAttribute(GARBAGE_SPPED), CultureInfo.InvariantCulture);
             data.m_realDropNpcNum = int.Parse(item.GetAttribute(REAL_DROP_NPC_NUM));
             data.m_maxNpcNum = int.Parse(item.GetAttribute(MAX_NPC_NUM));
-            data.m_npcInstanceMinSpeed = float.Parse(item.GetAttribute(NPC_INS_MIN_SPEED));
-            data.m_npcInstanceMaxSpeed = float.Parse(item.GetAttribute(NPC_INS_MAX_SPEED));
+            data.m_npcInstanceMinSpeed = float.Parse(item.GetAttribute(NPC_INS_MIN_SPEED), CultureInfo.InvariantCulture);
+            data.m_npcInstanceMaxSpeed = float.Parse(item.GetAttribute(NPC_INS_MAX_SPEED), CultureInfo.InvariantCulture);
             data.m_infinityTimeScore = int.Parse(item.GetAttribute(INFINITY_TIME_SCORE));
             data.m_isInfinityTimeRunOnce = int.Parse(item.GetAttribute(IS_INFINITY_TIME_RUN_ONCE)) == 1;
             data.m_nextInfinityTimeDis = int.Parse(item.GetAttribute(NEXT_INFINITY_TIME_DES));
             data.m_nextLevelScore = int.Parse(item.GetAttribute(NEXT_LEVEL_SCORE));
             data.m_infinityTimeAllNpcNum = int.Parse(item.GetAttribute(INFINITY_TIME_ALL_NPC_NUM));
             data.m_infinityTimaRealDropNpcNum = int.Parse(item.GetAttribute(INFINITY_TIME_REAL_DROP_NUM));
-            data.m_infinityTimeInsMinSpeed = float.Parse(item.GetAttribute(INFINITY_TIME_INS_MIN_SPEED));
-            data.m_infinityTimeInsMaxSpeed = float.Parse(item.GetAttribute(INFINITY_TIME_INS_MAX_SPEED));
+            data.m_infinityTimeInsMinSpeed = float.Parse(item.GetAttribute(INFINITY_TIME_INS_MIN_SPEED), CultureInfo.InvariantCulture);
+            data.m_infinityTimeInsMaxSpeed = float.Parse(item.GetAttribute(INFINITY_TIME_INS_MAX_SPEED), CultureInfo.InvariantCulture);
             data.m_playerHp = int.Parse(item.GetAttribute(PLAYER_HP));
             levelDataDic.Add(data.m_levelNum, data);
         }

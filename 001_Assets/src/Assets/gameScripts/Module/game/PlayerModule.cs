@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 一个动作的图片名和切换时间
@@ -57,7 +58,7 @@ public class PlayerModule : GameModule
             {
                 G1AnimData data = new G1AnimData();
                 data.m_anis = new List<string>(aniElem.GetAttribute("ani").Split(';'));
-                data.m_changeTime = float.Parse(aniElem.GetAttribute("speed"));
+                data.m_changeTime = float.Parse(aniElem.GetAttribute("speed"), CultureInfo.InvariantCulture);
                 G1PlayerAnim type = (G1PlayerAnim)System.Enum.Parse(typeof(G1PlayerAnim), aniElem.GetAttribute("type"));
                 info.m_playerAnis.Add(type, data);
             }
