@@ -195,7 +195,7 @@ public class G7GameManager : MonoBehaviour {
         {
             GameSuccess();
         }
-        if (m_G7GameController.m_GameScore < m_GameLevelInfo.score)
+        else
         {
             GameFail();
         }
@@ -241,12 +241,12 @@ public class G7GameManager : MonoBehaviour {
         }
         else
         {
+            ShowScoreBoardWindow(true);
+
             // 进入下一关
             _totalLevels += 1;
             m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
             m_GameLevelInfo = m_GameLevelModule.getCurrentGameInfo();
-
-            ShowScoreBoardWindow(true);
         }
     }
 
