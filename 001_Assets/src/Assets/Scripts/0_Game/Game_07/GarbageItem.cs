@@ -73,6 +73,7 @@ namespace DropGame
                     }
 
                     d.transform.GetComponent<G6Grid>().ResetInfo();
+                    GarBageBoom(this.transform.gameObject);
 
                 }
             }
