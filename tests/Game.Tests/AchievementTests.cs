@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine.UI;
 using Xunit;
 
@@ -47,13 +46,9 @@ namespace Game.Tests
             Assert.Contains("dataText \"2026年5月1日\"", shown);
             Assert.Contains("m_shareSinaBtn [button]", shown);
 
-            var printed = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(printed);
-            try { Run("click m_shareWechatBtn", "click m_shareQQBtn"); }
-            finally { Console.SetOut(console); }
-            Assert.Contains("share achievement to wechatMoment: 无尽挑战", printed.ToString());
-            Assert.Contains("share achievement to QQZone: 无尽挑战", printed.ToString());
+            string printed = Printed("click m_shareWechatBtn", "click m_shareQQBtn");
+            Assert.Contains("share achievement to wechatMoment: 无尽挑战", printed);
+            Assert.Contains("share achievement to QQZone: 无尽挑战", printed);
 
             Run("click IntroduceWindow/closeButton");
             Assert.False(Active("IntroduceWindow"));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -165,12 +164,7 @@ namespace Game.Tests
             Run("wait 9");
             Assert.False(Active("ScoreBoardWindow"));
             // the level ends once: one win reported, one board
-            var printed = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(printed);
-            try { Run("wait 2"); }
-            finally { Console.SetOut(console); }
-            Assert.Equal(1, Count(printed.ToString(), "event GameWin_Game01"));
+            Assert.Equal(1, Count(Printed("wait 2"), "event GameWin_Game01"));
             Assert.True(Active("winTitle"));
             Assert.False(Active("m_adRoot"));
 

@@ -59,6 +59,17 @@ namespace Game.Tests
             return go.GetComponent<T>();
         }
 
+        /// <summary>Runs the commands; what the stand-ins printed meanwhile (ads, analytics, share).</summary>
+        protected string Printed(params string[] commands)
+        {
+            var printed = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(printed);
+            try { Run(commands); }
+            finally { Console.SetOut(console); }
+            return printed.ToString();
+        }
+
         /// <summary>Runs the steps as on a device whose locale writes decimals with a comma.</summary>
         protected static void WithCommaDecimals(Action steps)
         {
