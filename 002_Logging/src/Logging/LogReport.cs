@@ -115,11 +115,11 @@ class LogReport
             //发送
             if (m_writeList.Count > 0)
             {
-                bool b = true;
+                bool more = true;
                 int i = 50;
-                while(i-- > 0 && b != false)
+                while(i-- > 0 && more)
                 {
-                    b = SendLogToServer();
+                    more = SendLogToServer();
                 }
             }
 
@@ -139,7 +139,7 @@ class LogReport
         }
         catch (SocketException e)
         {
-            if (e.ErrorCode == 10035)
+            if (e.SocketErrorCode == SocketError.WouldBlock)
             {
                 m_b_connected = false;
                 m_b_connecting = true;
@@ -228,7 +228,7 @@ class LogReport
     public NetLogPacket TransToLogPacket(int log_type,string log_msg)
     {
         var p = new NetLogPacket();
-        byte[] log_msg_buf = System.Text.Encoding.Default.GetBytes(log_msg);
+        byte[] log_msg_buf = Encoding.Default.GetBytes(log_msg);
 
         byte[] type_buf = intToBytes(log_type);
         byte[] length = intToBytes(log_msg_buf.Length);
@@ -270,8 +270,7 @@ class LogReport
 
         try
         {
-            var a = m_send_packet.send_length;
-            var res = m_socket.Send(m_send_packet.buff , a, m_send_packet.buff.Length - a ,SocketFlags.None);
+            var res = m_socket.Send(m_send_packet.buff , m_send_packet.send_length, m_send_packet.buff.Length - m_send_packet.send_length ,SocketFlags.None);
             m_send_packet.send_length += res;
             return true;
         }
