@@ -59,16 +59,16 @@ public class LoginWindow : UIWindow
     public bool m_IsLight;
 
     //背景音开启的位置
-    Vector3 v = new Vector3(9f, 189f, 0f);
+    Vector3 m_bgSoundOnPos = new Vector3(9f, 189f, 0f);
 
     //背景音关闭的位置
-    Vector3 v1 = new Vector3(287f, 189f, 0f);
+    Vector3 m_bgSoundOffPos = new Vector3(287f, 189f, 0f);
 
     //音效开启的位置
-    Vector3 ev = new Vector3(9f, -242f, 0f);
+    Vector3 m_effectSoundOnPos = new Vector3(9f, -242f, 0f);
 
     //音效关闭的位置
-    Vector3 ev1 = new Vector3(287f, -242f, 0f);
+    Vector3 m_effectSoundOffPos = new Vector3(287f, -242f, 0f);
 
     public override void EnterUI(object o)
     {
@@ -78,14 +78,14 @@ public class LoginWindow : UIWindow
         m_setBtn.onClick.AddListener(ClickSetBtn);
         m_rankBtn.onClick.AddListener(ClickRankBtn);
         m_achievenmentBtn.onClick.AddListener(ClickAchievementBtn);
-        m_openOrBgSound.onClick.AddListener(ClickOpenOrClickBgSound);
+        m_openOrBgSound.onClick.AddListener(ClickOpenOrCloseBgSound);
         m_openOrEffectSound.onClick.AddListener(ClickOpenOrCloseEffectSound);
         m_closeSetBtn.onClick.AddListener(ClickCloseSetBtn);
         m_rankCloseBtn.onClick.AddListener(ClickRankCloseBtn);
         m_achievementCloseBtn.onClick.AddListener(ClickAchievementCloseBtn);
 
-        m_openOrEffectSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetEffectSoundVolume == 1 ? ev : ev1;
-        m_openOrBgSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetBGSoundVolunme == 1 ? v : v1;
+        m_openOrEffectSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetEffectSoundVolume == 1 ? m_effectSoundOnPos : m_effectSoundOffPos;
+        m_openOrBgSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetBGSoundVolunme == 1 ? m_bgSoundOnPos : m_bgSoundOffPos;
 
         m_OpenView.GetComponent<Image>().sprite = m_OpenViewSprtieList[m_ViewTimes];
         //如果是第一次开屏
@@ -179,7 +179,7 @@ public class LoginWindow : UIWindow
         m_setBtn.onClick.RemoveListener(ClickSetBtn);
         m_rankBtn.onClick.RemoveListener(ClickRankBtn);
         m_achievenmentBtn.onClick.RemoveListener(ClickAchievementBtn);
-        m_openOrBgSound.onClick.RemoveListener(ClickOpenOrClickBgSound);
+        m_openOrBgSound.onClick.RemoveListener(ClickOpenOrCloseBgSound);
         m_openOrEffectSound.onClick.RemoveListener(ClickOpenOrCloseEffectSound);
         m_closeSetBtn.onClick.RemoveListener(ClickCloseSetBtn);
         m_rankCloseBtn.onClick.RemoveListener(ClickRankCloseBtn);
@@ -192,16 +192,16 @@ public class LoginWindow : UIWindow
     private void ClickOpenOrCloseEffectSound()
     {
         SoundManager.Instance().ChangeEffectSoundMusic(SoundManager.Instance().GetEffectSoundVolume == 1 ? 0 : 1);
-        m_openOrEffectSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetEffectSoundVolume == 1 ? ev : ev1;
+        m_openOrEffectSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetEffectSoundVolume == 1 ? m_effectSoundOnPos : m_effectSoundOffPos;
     }
 
     /// <summary>
     /// 背景音关闭或打开按钮
     /// </summary>
-    private void ClickOpenOrClickBgSound()
+    private void ClickOpenOrCloseBgSound()
     {
         SoundManager.Instance().ChangeBgSoundMusic(SoundManager.Instance().GetBGSoundVolunme == 1 ? 0 : 1);
-        m_openOrBgSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetBGSoundVolunme == 1 ? v : v1;
+        m_openOrBgSound.GetComponent<RectTransform>().anchoredPosition = SoundManager.Instance().GetBGSoundVolunme == 1 ? m_bgSoundOnPos : m_bgSoundOffPos;
     }
 
     private void ClickAchievementBtn()

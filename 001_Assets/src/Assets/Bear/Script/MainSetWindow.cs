@@ -22,9 +22,9 @@ public class MainSetWindow : UIWindow
         m_closeBtn.onClick.AddListener(OnCloseBtnClick);
         //设置音乐控制
         m_sourceController.Init
-            ((int)SoundManager.Instance().GetEffectSoundVolume, new AudioControllerHangle(SoundManager.Instance().ChangeEffectSoundMusic), (int)SoundManager.SoudType.SourceName);
+            ((int)SoundManager.Instance().GetEffectSoundVolume, SoundManager.Instance().ChangeEffectSoundMusic, (int)SoundManager.SoudType.SourceName);
         m_bgmController.Init
-            ((int)SoundManager.Instance().GetBGSoundVolunme,new AudioControllerHangle(SoundManager.Instance().ChangeBgSoundMusic), (int)SoundManager.SoudType.BgmName);
+            ((int)SoundManager.Instance().GetBGSoundVolunme,SoundManager.Instance().ChangeBgSoundMusic, (int)SoundManager.SoudType.BgmName);
         
     }
 

@@ -10,10 +10,10 @@ public class G4CountTime : MonoBehaviour
     {
         LeaveUI();
     }
-    public void EnterUI(int o)
+    public void EnterUI(int second)
     {
         this.gameObject.SetActive(true);
-        m_CountImg.sprite = Resources.Load<Sprite>("ui/Game_01/JM_daojishishu" + o);
+        m_CountImg.sprite = Resources.Load<Sprite>("ui/Game_01/JM_daojishishu" + second);
     }
 
     public void LeaveUI()

@@ -15,7 +15,7 @@ public class G4GameModule : GameModule
     public G4RoundInfo m_currentRoundInfo = new G4RoundInfo();
 
 
-    public GameLevelInfo k;
+    public GameLevelInfo m_GameLevelInfo;
 
     public G4GameHandler g4gameEvent;
 
@@ -65,7 +65,7 @@ public class G4GameModule : GameModule
         m_currentRoundInfo = getRoundInfo();
        
         m_currentScore = 0;
-        G4GameCountDown.instance.countDownEvent+=new CountDownHandler(checkScore);
+        G4GameCountDown.instance.countDownEvent+=checkScore;
     }
 
     #region Action
@@ -274,7 +274,7 @@ public class G4GameModule : GameModule
             G4NodeInfo _g4NodeInfo = new G4NodeInfo();
             _g4NodeInfo.nodeId = int.Parse(xml.GetAttribute("NodeID")); 
             string[] str = xml.GetAttribute("NodePos").Split(';');
-            _g4NodeInfo.localPosition = new Vector3(float.Parse(str[0].ToString(), CultureInfo.InvariantCulture), float.Parse(str[1].ToString(), CultureInfo.InvariantCulture), float.Parse(str[2].ToString(), CultureInfo.InvariantCulture));
+            _g4NodeInfo.localPosition = new Vector3(float.Parse(str[0], CultureInfo.InvariantCulture), float.Parse(str[1], CultureInfo.InvariantCulture), float.Parse(str[2], CultureInfo.InvariantCulture));
             m_G4NodeInfoDic.Add(_g4NodeInfo.nodeId, _g4NodeInfo);
         }
     }

@@ -35,7 +35,7 @@ public class G4ReadyState : G4NpcState
     public override void ExecuteAction()
     {
         m_controller.ChangeCurrentAction(G4AnimType.ReadyAction);
-        m_controller.ExecuteCountDown(G4Manager.instance.m_gameModule.m_currentRoundInfo.readyTime, new G4ChangeStateHangle(ChangeNextState));
+        m_controller.ExecuteCountDown(G4Manager.instance.m_gameModule.m_currentRoundInfo.readyTime, ChangeNextState);
     }
 
     public void ChangeNextState()
@@ -59,7 +59,7 @@ public class G4ActionState : G4NpcState
     public override void ExecuteAction()
     {
         m_controller.ChangeCurrentAction(DataTransformation());
-        m_controller.ExecuteCountDown(5f, new G4ChangeStateHangle(ChangeNextState));
+        m_controller.ExecuteCountDown(5f, ChangeNextState);
     }
     private G4AnimType DataTransformation()
     {
@@ -84,7 +84,7 @@ public class G4HitState : G4NpcState
     {
        
         m_controller.ResetAction();
-        m_controller.ExecuteCountDown(0.6f, new G4ChangeStateHangle(ChangeNextState));
+        m_controller.ExecuteCountDown(0.6f, ChangeNextState);
     }
 
     public void ChangeNextState()

@@ -43,8 +43,7 @@ public class G4PlayerAnimationModule : MonoBehaviour
         G4PlayerAnimInfo playerInfo = GameModuleManager.getInstance().GetModule<G4PlayerModule>().GetPlayerByType(playerID);
         for (int i = 0; i < 5; i++)
         {
-            PlayerAnimationInfo info = new PlayerAnimationInfo();
-            info =PlayerAnimationinfo((G4AnimType)i, playerInfo);
+            PlayerAnimationInfo info = PlayerAnimationinfo((G4AnimType)i, playerInfo);
             playerAnimation.m_animationList.Add((G4AnimType)i, info);
         }
         m_allPlayerAction.Add(playerID, playerAnimation);

@@ -67,9 +67,9 @@ namespace CarName
             ForChangeAction();
         }
         //设置轮数的范围
-        public void SetRangeLength(int i)
+        public void SetRangeLength(int roundNum)
         {
-            switch (i)
+            switch (roundNum)
             {
                 case 1:
                     rangeLength = m_LevelKeyInfoList[0];

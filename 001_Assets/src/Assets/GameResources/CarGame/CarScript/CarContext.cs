@@ -108,23 +108,23 @@ namespace CarName
         /// <summary>
         /// 设置车的状态
         /// </summary>
-        /// <param name="c"></param>
-        public void MakeFSM(CarContext c)
+        /// <param name="car"></param>
+        public void MakeFSM(CarContext car)
         {
-            CarHealthState h = new CarHealthState(carFSM, c);
-            h.AddTransition(CarTransition.ThreePres, CarStateID.SlightlyDamage);
+            CarHealthState healthState = new CarHealthState(carFSM, car);
+            healthState.AddTransition(CarTransition.ThreePres, CarStateID.SlightlyDamage);
 
-            SlightDamageState s = new SlightDamageState(carFSM, c);
-            s.AddTransition(CarTransition.FivePress, CarStateID.SevereDamage);
+            SlightDamageState slightDamageState = new SlightDamageState(carFSM, car);
+            slightDamageState.AddTransition(CarTransition.FivePress, CarStateID.SevereDamage);
 
-            SeverDamageState d = new SeverDamageState(carFSM, c);
-            d.AddTransition(CarTransition.EightPress, CarStateID.CarDestory);
+            SeverDamageState severeDamageState = new SeverDamageState(carFSM, car);
+            severeDamageState.AddTransition(CarTransition.EightPress, CarStateID.CarDestory);
 
-            CarDestoryState dt = new CarDestoryState(carFSM, c);
-            dt.AddTransition(CarTransition.RefersCar, CarStateID.CarHealth);
-            dt.AddTransition(CarTransition.ThreePres, CarStateID.SlightlyDamage);
+            CarDestoryState destroyState = new CarDestoryState(carFSM, car);
+            destroyState.AddTransition(CarTransition.RefersCar, CarStateID.CarHealth);
+            destroyState.AddTransition(CarTransition.ThreePres, CarStateID.SlightlyDamage);
 
-            carFSM.AddState(h, s, d, dt);
+            carFSM.AddState(healthState, slightDamageState, severeDamageState, destroyState);
         }
         //设置汽车损伤的音效
         public void SetCarDamageSound()

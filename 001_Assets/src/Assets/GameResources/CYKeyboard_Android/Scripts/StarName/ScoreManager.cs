@@ -79,12 +79,12 @@ namespace CarName
             if (isbatter)
             {
                 tempScore = (30 * carStateNum + 700) * 2.2f;
-                AddScore((int)carGameManager.gameLevelInfo.m_AddScore);
+                AddScore(carGameManager.gameLevelInfo.m_AddScore);
             }
             else
             {
                 tempScore = 30 * carStateNum + 700;
-                AddScore((int)carGameManager.gameLevelInfo.m_AddScore);
+                AddScore(carGameManager.gameLevelInfo.m_AddScore);
             }
 
         }
@@ -92,11 +92,11 @@ namespace CarName
         //检查当前分数是否达到目标，并判断通关或者结束
         private void checkScore()
         {
-            bool m_isSuccess = false;
+            bool isSuccess = false;
             if (Consts.IS_MAPTYPE)
-                m_isSuccess = MyScore >= carGameManager.gameLevelInfo.m_DifficultScoreList[0] ? true : false;
+                isSuccess = MyScore >= carGameManager.gameLevelInfo.m_DifficultScoreList[0] ? true : false;
 
-            carGameManager.gameOver(MyScore, m_isSuccess);
+            carGameManager.gameOver(MyScore, isSuccess);
             m_AllCountScore = 2;
         }
     }
