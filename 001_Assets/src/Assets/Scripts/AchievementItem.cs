@@ -8,10 +8,10 @@ public class AchievementItem : MonoBehaviour
     public Text achieveName;
     public AchievementInfo currentInfo;
 
-    public void Init(AchievementInfo AInfp, ClickItem clickItem)
+    public void Init(AchievementInfo info, ClickItem clickItem)
     {
         m_clickItem = clickItem;
-        currentInfo = AInfp;
+        currentInfo = info;
         IsCheckUnLock();
 
     }

@@ -83,7 +83,7 @@ public class AchievementWindow : UIWindow
     {
         for (int i = 0; i < achievInfoList.Count; i++)
         {
-            GameObject go = (GameObject)Instantiate(m_item);
+            GameObject go = Instantiate(m_item);
             go.SetActive(true);
             go.transform.SetParent(AchievePage[achievInfoList[i].m_page]);
             go.transform.localScale = new Vector3(1, 1, 1);

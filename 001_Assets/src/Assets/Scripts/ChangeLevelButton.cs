@@ -111,7 +111,7 @@ public class ChangeLevelButton : MonoBehaviour
     private void ChangeVipIconPos()
     {
         Vector2 posT = vipIcon.rectTransform.anchoredPosition;
-        posT.x = gameName.rectTransform.anchoredPosition.x + (float)CalculateGameNameLegth() + 50;
+        posT.x = gameName.rectTransform.anchoredPosition.x + CalculateGameNameLegth() + 50;
         vipIcon.rectTransform.anchoredPosition = posT;
     }
 

@@ -4,10 +4,10 @@ public class ChangeLevelButtonCacheData{
     public int m_DifficultID;
     public LevelMenuInfo m_LevelMenuInfo;
 
-    public ChangeLevelButtonCacheData(int _areaIndex, int _index, LevelMenuInfo _info)
+    public ChangeLevelButtonCacheData(int _areaIndex, int _difficultID, LevelMenuInfo _info)
     {
         m_AreaID = _areaIndex;
-        m_DifficultID = _index;
+        m_DifficultID = _difficultID;
         m_LevelMenuInfo = _info;
     }
 }

@@ -39,8 +39,8 @@ public class G4PlayerModule : GameModule
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
         doc.Load(new System.IO.StringReader(theasset.text));
-        XmlNode xmlNodes = doc.SelectSingleNode("root");
-        XmlNodeList xmlNodeList = xmlNodes.ChildNodes;
+        XmlNode rootNode = doc.SelectSingleNode("root");
+        XmlNodeList xmlNodeList = rootNode.ChildNodes;
         foreach (XmlElement xmlPlayerId in xmlNodeList)
         {
             XmlNodeList playerdataList = xmlPlayerId.ChildNodes;
@@ -53,8 +53,7 @@ public class G4PlayerModule : GameModule
                 var anisString = ani.GetAttribute("ani");
                 var anisStringArr = anisString.Split(';');
                 data.m_anis = new List<string>(anisStringArr);
-                float speed = float.Parse(ani.GetAttribute("speed"), CultureInfo.InvariantCulture);
-                data.m_changeTime = (speed);
+                data.m_changeTime = float.Parse(ani.GetAttribute("speed"), CultureInfo.InvariantCulture);
                 _g4PlayerAniInfo.m_playerAnis.Add(data.m_anitype, data);
             }
             allPlayersAnis.Add(_g4PlayerAniInfo.m_playerID, _g4PlayerAniInfo);

@@ -63,9 +63,7 @@ public class StarWindow : UIWindow
         }
         for (int i = 0; i < m_StarList.Count; i++)
         {
-            int index = i;
-
-            m_StarList[index].ChangeStarStatus(_score);
+            m_StarList[i].ChangeStarStatus(_score);
         }
     }
 

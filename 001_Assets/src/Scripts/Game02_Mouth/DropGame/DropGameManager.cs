@@ -142,7 +142,7 @@ namespace DropGame
 
                 m_npcItemDic.Add(tmpIndex, tmpNpcObj.GetComponent<NpcItem>());
 
-                tmpNpcObj.GetComponent<NpcItem>().GetDropGameManagerObject(this);
+                tmpNpcObj.GetComponent<NpcItem>().SetDropGameManager(this);
                 tmpNpcObj.GetComponent<NpcItem>().InitManager(tmpIndex);
                 tmpNpcObj.GetComponent<NpcItem>().SetNpcStatus(NpcStatus.none, false);
 

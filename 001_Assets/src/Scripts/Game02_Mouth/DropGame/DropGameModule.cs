@@ -139,10 +139,10 @@ public class DropGameModule : GameModule
     {
         levelDataDic = new Dictionary<int, DropGame.LevelData>();
         TextAsset textAsset = ResourceManager.Load<TextAsset>(xmlName.g2_levlData, PathEnum.configureTXT);
-        XmlDocument node = new XmlDocument();
-        node.Load(new System.IO.StringReader(textAsset.text));
+        XmlDocument doc = new XmlDocument();
+        doc.Load(new System.IO.StringReader(textAsset.text));
         levelDataDic.Clear();
-        foreach (XmlElement item in node.SelectSingleNode("root").ChildNodes)
+        foreach (XmlElement item in doc.SelectSingleNode("root").ChildNodes)
         {
             DropGame.LevelData data = new DropGame.LevelData();
 

@@ -302,7 +302,7 @@ namespace DropGame
             return _isRevenge;
         }
 
-        public void GetDropGameManagerObject(DropGameManager d)
+        public void SetDropGameManager(DropGameManager d)
         {
             m_gameManager = d;
         }

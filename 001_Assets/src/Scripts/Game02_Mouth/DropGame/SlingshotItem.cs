@@ -125,18 +125,18 @@ namespace DropGame
 
             SoundManager.Instance().PlaySound(SoundType.g2_playerShoot);
 
-            GameObject _game = G2_PoolClass.Instance.GetObjByType(ObjType.bullet);
+            GameObject _bullet = G2_PoolClass.Instance.GetObjByType(ObjType.bullet);
 
-            _game.SetActive(true);
-            _game.transform.position = m_bulletPref.transform.position;
-            _game.transform.rotation = m_bulletPref.transform.rotation;
+            _bullet.SetActive(true);
+            _bullet.transform.position = m_bulletPref.transform.position;
+            _bullet.transform.rotation = m_bulletPref.transform.rotation;
 
-            _game.GetComponent<BoxCollider2D>().enabled = true;
+            _bullet.GetComponent<BoxCollider2D>().enabled = true;
 
             Vector3 v = m_sightObj.transform.position - m_bulletPref.transform.position;
             v = v.normalized;
 
-            _game.GetComponent<BullectItem>().InitManger(m_bulletSpeed, v);
+            _bullet.GetComponent<BullectItem>().InitManger(m_bulletSpeed, v);
             ChangeDanGongAnim(0);
             m_bulletPref.SetActive(false);
         }
@@ -211,14 +211,14 @@ namespace DropGame
         /// <summary>
         /// 状态切换
         /// </summary>
-        /// <param name="length"></param>
-        private void ChangeDanGongAnim(int length)
+        /// <param name="index"></param>
+        private void ChangeDanGongAnim(int index)
         {
-            m_ropeImage.sprite = m_ropeSpriteList[length];
-            m_holdImage.sprite = m_holdSprite[length];
-            m_holdImage.gameObject.transform.position = m_holdTramList[length].position;
-            m_bulletPref.GetComponent<Image>().sprite = m_bullectList[length];
-            m_bulletPref.transform.position = m_bulletTransList[length].position;
+            m_ropeImage.sprite = m_ropeSpriteList[index];
+            m_holdImage.sprite = m_holdSprite[index];
+            m_holdImage.gameObject.transform.position = m_holdTramList[index].position;
+            m_bulletPref.GetComponent<Image>().sprite = m_bullectList[index];
+            m_bulletPref.transform.position = m_bulletTransList[index].position;
         }
     }
 }

@@ -91,28 +91,28 @@ namespace CarName
         /// </summary>
         private void MakeFSm()
         {
-            PlayerIdelState s1 = new PlayerIdelState(mPlayerFSm, this);
-            s1.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlayerAttack);
-            s1.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
+            PlayerIdelState idleState = new PlayerIdelState(mPlayerFSm, this);
+            idleState.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlayerAttack);
+            idleState.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
 
-            PlayerAttackState s2 = new PlayerAttackState(mPlayerFSm, this);
-            s2.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
-            s2.AddTransition(PlayerTransition.TruePressBatter, PlayerStateID.PlaterBatter);
-            s2.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
-            PlayerLoseState s3 = new PlayerLoseState(mPlayerFSm, this);
-            s3.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
-            s3.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlayerAttack);
+            PlayerAttackState attackState = new PlayerAttackState(mPlayerFSm, this);
+            attackState.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
+            attackState.AddTransition(PlayerTransition.TruePressBatter, PlayerStateID.PlaterBatter);
+            attackState.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
+            PlayerLoseState loseState = new PlayerLoseState(mPlayerFSm, this);
+            loseState.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
+            loseState.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlayerAttack);
 
-            PlayerBatterState s4 = new PlayerBatterState(mPlayerFSm, this);
-            s4.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
-            s4.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlaterBatter);
-            s4.AddTransition(PlayerTransition.RoundOver, PlayerStateID.BigSkill);
-            s4.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
+            PlayerBatterState batterState = new PlayerBatterState(mPlayerFSm, this);
+            batterState.AddTransition(PlayerTransition.MissingPress, PlayerStateID.PlayerLose);
+            batterState.AddTransition(PlayerTransition.TruePress, PlayerStateID.PlaterBatter);
+            batterState.AddTransition(PlayerTransition.RoundOver, PlayerStateID.BigSkill);
+            batterState.AddTransition(PlayerTransition.NothingPres, PlayerStateID.PlayerIdel);
 
             BigSkillState bigSkill = new BigSkillState(mPlayerFSm, this);
             bigSkill.AddTransition(PlayerTransition.RoundStart, PlayerStateID.PlayerIdel);
 
-            mPlayerFSm.AddState(s1, s2, s3, s4, bigSkill);
+            mPlayerFSm.AddState(idleState, attackState, loseState, batterState, bigSkill);
         }
 
         /// <summary>
@@ -270,10 +270,10 @@ namespace CarName
 
         public void SharkBack()
         {
-            StartCoroutine(StopShark());
+            StartCoroutine(StartSharkLater());
         }
 
-        IEnumerator StopShark()
+        IEnumerator StartSharkLater()
         {
             yield return new WaitForSeconds(1.0f);
             this.Camera.GetComponent<ShakeEffectTool>().StartShake(ShakeEffectTool.ShakeEffectLevel.high);
