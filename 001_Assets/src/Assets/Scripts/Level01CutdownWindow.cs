@@ -11,11 +11,11 @@ public class Level01CutdownWindow : MonoBehaviour
         LeaveUI();
     }
 
-    public void EnterUI(int o)
+    public void EnterUI(int second)
     {
         gameObject.SetActive(true);
-        m_LightImg.sprite = Resources.Load<Sprite>("ui/Game_01/" + "JM_daojishi" + o);
-        m_CountImg.sprite = Resources.Load<Sprite>("ui/Game_01/" + "JM_daojishishu" + o);
+        m_LightImg.sprite = Resources.Load<Sprite>("ui/Game_01/" + "JM_daojishi" + second);
+        m_CountImg.sprite = Resources.Load<Sprite>("ui/Game_01/" + "JM_daojishishu" + second);
     }
 
     public void LeaveUI()

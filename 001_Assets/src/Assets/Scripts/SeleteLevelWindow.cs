@@ -49,8 +49,7 @@ public class SeleteLevelWindow : UIWindow {
 
     private void CheckIsGetNewHighScore()
     {
-        GameLevelModule m = this.GetModule<GameLevelModule>();
-        m.m_isGetNewHighScore = false;
+        this.GetModule<GameLevelModule>().m_isGetNewHighScore = false;
     }
 
 	public override void LeaveUI ()
@@ -115,7 +114,7 @@ public class SeleteLevelWindow : UIWindow {
         {
             Vector3 Originalpos = grids.transform.GetChild(0).GetComponent<RectTransform>().localPosition;
             //显示出这一页面
-            GameObject newGameObj = (GameObject)Instantiate(m_seletItem);
+            GameObject newGameObj = Instantiate(m_seletItem);
             newGameObj.transform.SetParent(grids);
             newGameObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, Originalpos.y - i * heightDis);
             newGameObj.GetComponent<RectTransform>().localScale = Vector3.one;

@@ -231,10 +231,10 @@ public class G7GameManager : MonoBehaviour {
     /// </summary>
     private void GameSuccess()
     {
-        int _totalLevels = m_GameLevelInfo.level;
+        int _levelID = m_GameLevelInfo.level;
         PersonalLevelInfo _curPersonalLevelInfo = m_GameLevelModule.GetLevelInfo();
         UnLockAchievement();
-        if (_totalLevels >= m_G7LevelOnce.m_LevelID)
+        if (_levelID >= m_G7LevelOnce.m_LevelID)
         {
             // 最后一关完成
             ShowScoreBoardWindow(true);
@@ -244,8 +244,8 @@ public class G7GameManager : MonoBehaviour {
             ShowScoreBoardWindow(true);
 
             // 进入下一关
-            _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
+            _levelID += 1;
+            m_GameLevelModule.SetCurrentLevelInfo(_levelID);
             m_GameLevelInfo = m_GameLevelModule.getCurrentGameInfo();
         }
     }

@@ -304,12 +304,12 @@ public class GameLevelModule : GameModule
     /// <summary>
     /// 根据Level数里的ID来查找数据
     /// </summary>
-    public LevelMenuInfo GetLevelMenuInfoByID(int _index)
+    public LevelMenuInfo GetLevelMenuInfoByID(int levelID)
     {
         Dictionary<int, LevelMenuInfo>.Enumerator tor = levelMenuInfoList.GetEnumerator();
         while (tor.MoveNext())
         {
-            if (_index == tor.Current.Key)
+            if (levelID == tor.Current.Key)
             {
                 return tor.Current.Value;
             }

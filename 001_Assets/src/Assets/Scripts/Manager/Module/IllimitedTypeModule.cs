@@ -53,8 +53,8 @@ public class IllimitedTypeModule : GameModule
 
     public void OnUnLockLevelHandle(object o)
     {
-        UnlockLevelOnce one = (UnlockLevelOnce)o;
-        int index = one.m_AreaID * 10 + one.m_LevelID;
+        UnlockLevelOnce unlockLevel = (UnlockLevelOnce)o;
+        int index = unlockLevel.m_AreaID * 10 + unlockLevel.m_LevelID;
        
         if (m_UnlockLevelDic.ContainsKey(index)) {
             return;
@@ -63,11 +63,11 @@ public class IllimitedTypeModule : GameModule
         Dictionary<int, UnlockIllimitedLevelOnce>.Enumerator tor = m_UnlockIllimitedLevelDic.GetEnumerator();
         while (tor.MoveNext())
         {
-            if(one.m_AreaID == tor.Current.Value.m_AreaID)
+            if(unlockLevel.m_AreaID == tor.Current.Value.m_AreaID)
             {
-                if(one.m_LevelID == tor.Current.Value.m_LevelID)
+                if(unlockLevel.m_LevelID == tor.Current.Value.m_LevelID)
                 {
-                    CreateUnLockLevelData(one.m_AreaID, one.m_LevelID);
+                    CreateUnLockLevelData(unlockLevel.m_AreaID, unlockLevel.m_LevelID);
                 }
             }
         }
@@ -119,7 +119,7 @@ public class IllimitedTypeModule : GameModule
             //解锁无限模式 成就触发
             m_IsUnLockIllimited = true;
             AchievementModule _moudle = GameModuleManager.getInstance().GetModule<AchievementModule>();
-            new System.Action<int,int>(_moudle.OnAchievementHandle).Invoke(1002,1);         
+            _moudle.OnAchievementHandle(1002,1);         
         }
     }
 }

@@ -51,18 +51,18 @@ public class StarMapModule : GameModule
         m_CacheStar = 0;
     }
 
-    public void OnStarMapHandle(int _index,int _levelIndex)
+    public void OnStarMapHandle(int _areaIndex,int _levelIndex)
     {
-        int id = _index * 10 + _levelIndex;
+        int id = _areaIndex * 10 + _levelIndex;
 
         Dictionary<int, StarLevel>.Enumerator tor = m_LevelStarDic.GetEnumerator();
         while (tor.MoveNext()) {
             if (id == tor.Current.Key) {
-                SaveStarMapData(_index, _levelIndex, m_CacheStar);
+                SaveStarMapData(_areaIndex, _levelIndex, m_CacheStar);
                 return;
             }
         }
-        CreateStarMapData(_index, _levelIndex, m_CacheStar);
+        CreateStarMapData(_areaIndex, _levelIndex, m_CacheStar);
     }
 
     public void OnMapUnLockHandle(int _areaINdex,bool _isUnLock)
@@ -158,7 +158,6 @@ public class StarMapModule : GameModule
 
     public void CreateMapUnLockData(int _areaIndex , bool _isUnLock)
     {
-        bool _b = true;
         MapUnLock _mapUnLink = new MapUnLock(_areaIndex, _isUnLock);
         m_MapUnLockDic.Add(_areaIndex, _mapUnLink);
 
@@ -172,7 +171,7 @@ public class StarMapModule : GameModule
         if (_isUnLock == false) {
             num = 0;
         }
-        else if (_isUnLock == _b) {
+        else if (_isUnLock == true) {
             num = 1;
         }
         _infoElem.SetAttribute("IsUnLock", num.ToString());

@@ -79,15 +79,15 @@ public class G7GameModule:GameModule
 				for (int i = 0; i < str.Length; i++) {
 					needleTypeList.Add((NeedleType)(int.Parse(str[i])));
 				}
-				EmissionType needleType = (EmissionType)System.Enum.Parse(typeof(EmissionType), secondEle.GetAttribute("NeedleDircetion"), true);
+				EmissionType emissionType = (EmissionType)System.Enum.Parse(typeof(EmissionType), secondEle.GetAttribute("NeedleDircetion"), true);
                 float needleMinSpeed = float.Parse(secondEle.GetAttribute("NeedleMinSpeed"), CultureInfo.InvariantCulture);
                 float needleMaxSpeed = float.Parse(secondEle.GetAttribute("NeedleMaxSpeed"), CultureInfo.InvariantCulture);
 				int weight = int.Parse(secondEle.GetAttribute("Weight"));
-                NeedleGroupOnce solidOnce = new NeedleGroupOnce(needleID, needleTimes, needleTypeList, needleType, needleMinSpeed, needleMaxSpeed, weight);
-				dic.Add(needleID,solidOnce);
+                NeedleGroupOnce needleGroup = new NeedleGroupOnce(needleID, needleTimes, needleTypeList, emissionType, needleMinSpeed, needleMaxSpeed, weight);
+				dic.Add(needleID,needleGroup);
 			}
-            G7LevelOnce solidOn = new G7LevelOnce(levelID,inter,scoretime,score,dic);
-			m_G7LevelOnceDic.Add(levelID,solidOn);
+            G7LevelOnce levelOnce = new G7LevelOnce(levelID,inter,scoretime,score,dic);
+			m_G7LevelOnceDic.Add(levelID,levelOnce);
 		}
 	}
 
@@ -108,11 +108,11 @@ public class G7GameModule:GameModule
                 BabyAniType babyAniType = (BabyAniType)System.Enum.Parse(typeof(BabyAniType), secondEle.GetAttribute("AniType"), true);
                 List<string> aniFrame = secondEle.GetAttribute("AniFrame").Split(';').ToList<string>();
                 float timeF = float.Parse(secondEle.GetAttribute("AniTime"), CultureInfo.InvariantCulture);
-                BabyAni solidOnce = new BabyAni(aniIndex, aniNum, babyAniType, aniFrame,timeF);
-                dic.Add(babyAniType,solidOnce);
+                BabyAni babyAni = new BabyAni(aniIndex, aniNum, babyAniType, aniFrame,timeF);
+                dic.Add(babyAniType,babyAni);
             }
-            G7BabyAniOnce solidOn = new G7BabyAniOnce(babyIndex,dic);
-            m_G7BabyOnceDic.Add(babyIndex,solidOn);
+            G7BabyAniOnce babyAniOnce = new G7BabyAniOnce(babyIndex,dic);
+            m_G7BabyOnceDic.Add(babyIndex,babyAniOnce);
         }
     }
 

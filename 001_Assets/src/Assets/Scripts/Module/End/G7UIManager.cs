@@ -46,30 +46,29 @@ public class G7UIManager : MonoBehaviour
         List<float> posList = GetNeedlePos(_once.m_NeedleTimes,_once.m_EmissionType);
         for (int i = 0; i < posList.Count; i++)
         {
-            int _index = i;
-            GameObject tempGame = UnityEngine.GameObject.Instantiate(UnityEngine.Resources.Load(G7GameTool.GetVaccinePath(_once.m_NeedleTypeList[_index]))) as GameObject;
+            GameObject tempGame = UnityEngine.GameObject.Instantiate(UnityEngine.Resources.Load(G7GameTool.GetVaccinePath(_once.m_NeedleTypeList[i]))) as GameObject;
             tempGame.transform.localScale = new Vector3(0.32f, 1.0f, 0.01f);
             tempGame.transform.SetParent(m_VaccineParent);
 
             tempGame.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, G7GameTool.GetVaccineAngle(_once.m_EmissionType)));
-            tempGame.transform.localPosition = G7GameTool.GetVaccinePos(_once.m_EmissionType)+new Vector3(posList[_index], 0, -10);
+            tempGame.transform.localPosition = G7GameTool.GetVaccinePos(_once.m_EmissionType)+new Vector3(posList[i], 0, -10);
             m_NeedleGridList.Add(tempGame);
         }
     }
 
 	private List<float> GetNeedlePos(int _needleNum, EmissionType _type)
 	{
-		float offely = G7GameTool.GetScreenWeight(_type) / _needleNum;
+		float spacing = G7GameTool.GetScreenWeight(_type) / _needleNum;
         float baseNum = 50;
 		List<float> posList = new List<float>();
 		for (int i = 0; i < _needleNum; i++) {
-             float _item = Random.Range (baseNum,baseNum+offely);
+             float _item = Random.Range (baseNum,baseNum+spacing);
 			if (_item >= G7GameTool.GetScreenWeight (_type)) {
                 _item = G7GameTool.GetScreenWeight(_type) - 50;
 				posList.Add(_item);
 				break;
 			} else {
-                baseNum += offely;
+                baseNum += spacing;
 				posList.Add (_item);
 			}
 		}

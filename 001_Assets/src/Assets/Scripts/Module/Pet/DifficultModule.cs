@@ -42,7 +42,7 @@ public class DifficultModule:GameModule
         foreach (XmlElement topEle in topList)
         {
             LevelType _type = (LevelType)System.Enum.Parse(typeof(LevelType), topEle.GetAttribute("LevelType"),true);
-            List<DifficultInfo> m_infoList = new List<DifficultInfo>();
+            List<DifficultInfo> _infoList = new List<DifficultInfo>();
             foreach (XmlElement secondEle in topEle)
             {
                 int _id = int.Parse(secondEle.GetAttribute("DifficultInfoID"));
@@ -61,9 +61,9 @@ public class DifficultModule:GameModule
                 int _areaID = int.Parse(secondEle.GetAttribute("AreaID"));
                 int _levelID = int.Parse(secondEle.GetAttribute("LevelID"));
                 DifficultInfo _info = new DifficultInfo(_id, _description, _name, _time, _score, _list, _addScore, _cutScore, _areaID, _levelID);
-                m_infoList.Add(_info);
+                _infoList.Add(_info);
             }
-            DifficultStar _star = new DifficultStar(_type, m_infoList);
+            DifficultStar _star = new DifficultStar(_type, _infoList);
             m_DifficultStarDic.Add(_type, _star);
         }
     }

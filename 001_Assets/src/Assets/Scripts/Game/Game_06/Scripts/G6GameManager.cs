@@ -167,10 +167,10 @@ public class G6GameManager : MonoBehaviour
     /// </summary>
     private void GameSuccess()
     {
-        int _totalLevels = m_GameLevelInfo.m_DifficultID;
+        int _levelID = m_GameLevelInfo.m_DifficultID;
         PersonalLevelInfo _curPersonalLevelInfo = m_GameLevelModule.GetLevelInfo();
         UnLockAchievement();
-        if (_totalLevels >= m_LevelCount)
+        if (_levelID >= m_LevelCount)
         {
             // 最后一关完成
             ShowScoreBoardWindow(true);
@@ -180,8 +180,8 @@ public class G6GameManager : MonoBehaviour
             ShowScoreBoardWindow(true);
 
             // 进入下一关
-            _totalLevels += 1;
-            m_GameLevelModule.SetCurrentLevelInfo(_totalLevels);
+            _levelID += 1;
+            m_GameLevelModule.SetCurrentLevelInfo(_levelID);
             m_GameLevelInfo = m_GameLevelModule.GetDifficultInfo();
         }
     }
