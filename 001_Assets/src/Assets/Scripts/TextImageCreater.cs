@@ -80,7 +80,7 @@ public class TextImageCreater : MonoBehaviour {
             if (dataSegments[i].isText) {
                 Text obj = GetTextObj().GetComponent<Text>();
                 setTextDel(obj.gameObject, dataSegments[i].mess);
-                obj.GetComponent<Text>().text = dataSegments[i].mess;
+                obj.text = dataSegments[i].mess;
                 obj.GetComponent<RectTransform>().sizeDelta = new Vector2(obj.GetComponent<RectTransform>().sizeDelta.x, obj.preferredHeight);
                 float y = connectTrans.GetComponent<RectTransform>().sizeDelta.y / 2 - count * spacingY - temval - obj.preferredHeight / 2 - topDis;
                 temval += obj.GetComponent<RectTransform>().sizeDelta.y;
@@ -106,8 +106,8 @@ public class TextImageCreater : MonoBehaviour {
             imageInsPool.RemoveAt(0);
             temp.SetActive(true);
         } else {
-            temp = (GameObject)Instantiate(imagePref);
-            temp.gameObject.SetActive(true);
+            temp = Instantiate(imagePref);
+            temp.SetActive(true);
             temp.transform.SetParent(connectTrans);
             temp.transform.localScale = Vector3.one;
             temp.transform.localPosition = Vector3.zero;
@@ -122,8 +122,8 @@ public class TextImageCreater : MonoBehaviour {
             textInsPool.RemoveAt(0);
             temp.SetActive(true);
         } else {
-            temp = (GameObject)Instantiate(textPref);
-            temp.gameObject.SetActive(true);
+            temp = Instantiate(textPref);
+            temp.SetActive(true);
             temp.transform.SetParent(connectTrans);
             temp.transform.localScale = Vector3.one;
             temp.transform.localPosition = Vector3.zero;

@@ -21,26 +21,26 @@ public class scoreItem : MonoBehaviour
             }
         }
 
-        List<int> gemList = new List<int>();
+        List<int> digitList = new List<int>();
         if (score <= 0)
         {
-            gemList.Add(0);
+            digitList.Add(0);
         }
         while (score > 0)
         {
             int num = score % 10;
-            gemList.Add(num);
+            digitList.Add(num);
             score /= 10;
         }
-        gemList.Reverse();
-        for (int j = 0; j < gemList.Count; j++)
+        digitList.Reverse();
+        for (int j = 0; j < digitList.Count; j++)
         {
             GameObject scoreItemObj = Instantiate(m_scorePref);
             scoreItemObj.SetActive(true);
             scoreItemObj.transform.SetParent(transform);
             scoreItemObj.GetComponent<RectTransform>().localScale = Vector3.one;
             scoreItemObj.transform.localPosition = Vector3.zero;
-            scoreItemObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("ui/Sprites/num/JM_fenshu" + gemList[j]);
+            scoreItemObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("ui/Sprites/num/JM_fenshu" + digitList[j]);
         }
     }
 

@@ -96,9 +96,9 @@ public class UIWindowManager : MonoBehaviour {
         }
         
     }
-    public UIWindow GetWindowByName(UIName m_name)
+    public UIWindow GetWindowByName(UIName name)
     {
-        return m_windows[m_name];
+        return m_windows[name];
     }
 
     public void Lock(string name)

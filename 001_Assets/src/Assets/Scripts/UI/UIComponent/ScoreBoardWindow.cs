@@ -179,7 +179,6 @@ public class ScoreBoardWindow : UIWindow
             if (level < GameModuleManager.getInstance().GetModule<GameInfoModule>().getGameLevelList(type).Count)
             {
                 level++;
-                GameLevelInfo currentGameModel = GameModuleManager.getInstance().GetModule<GameLevelModule>().getCurrentGameInfo();
             }
         }
         else

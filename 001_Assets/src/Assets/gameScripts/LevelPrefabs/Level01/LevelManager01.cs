@@ -124,8 +124,8 @@ public class LevelManager01 : MonoBehaviour {
     {
         yield return new WaitForSeconds(1f);
         lockUIwindow.SetActive(false);
-        GameObject scoreBoard= Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/ui/FailBoardWindow"));
-        scoreBoard.GetComponent<FailBoardWindow>().Init();
+        GameObject failBoard= Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/ui/FailBoardWindow"));
+        failBoard.GetComponent<FailBoardWindow>().Init();
     }
     #endregion
     /// <summary>

@@ -54,8 +54,8 @@ public class G1GameModule : GameModule
                 G1LevelInfoElementDic.Add(elementID, temp);
             }
 
-            G1LevelInfoOnce o1Once = new G1LevelInfoOnce(infoID, npcIndex, G1LevelInfoElementDic);
-            m_G1LevelInfoOnceDic.Add(infoID, o1Once);
+            G1LevelInfoOnce levelInfoOnce = new G1LevelInfoOnce(infoID, npcIndex, G1LevelInfoElementDic);
+            m_G1LevelInfoOnceDic.Add(infoID, levelInfoOnce);
         }
         Debug.Log("======>G1数据长度 ： " + m_G1LevelInfoOnceDic.Count);
 

@@ -31,10 +31,9 @@ public class NPCAdimationModule : MonoBehaviour
         G1PlayerAnimation playerAction = new G1PlayerAnimation();
         playerAction.m_playerID = playerID;
         G1PlayerAnimInfo info = GameModuleManager.getInstance().GetModule<PlayerModule>().GetPlayerByType(playerID);
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)G1PlayerAnim.actionNum; i++)
         {
-            PlayerAnimationInfo tempAniInfo = new PlayerAnimationInfo();
-            tempAniInfo = PlayerAnimationinfo((G1PlayerAnim)i, info);
+            PlayerAnimationInfo tempAniInfo = PlayerAnimationinfo((G1PlayerAnim)i, info);
             playerAction.m_animationList.Add((G1PlayerAnim)i, tempAniInfo);
         }
         m_allPlayerAction.Add(playerID, playerAction);

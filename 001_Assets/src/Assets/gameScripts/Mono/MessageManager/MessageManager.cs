@@ -114,13 +114,13 @@ public class MessageManager : MonoBehaviour
         if (m_MessageMap.ContainsKey(_id) && m_MessageMap[_id].Count > 0 &&_action!=null)
         {
             m_MessageMap[_id].RemoveAll(
-               delegate (MessageUnion kIt)
+               delegate (MessageUnion union)
                {
-                   if (kIt.GetDelegate() == null)
+                   if (union.GetDelegate() == null)
                    {
                        return false;
                    }
-                   return kIt.GetDelegate().Equals(_action);
+                   return union.GetDelegate().Equals(_action);
                });
 
         }

@@ -42,8 +42,8 @@ namespace DoorGame
             SoundManager.Instance().PlaySound(SoundType.Hit_01);
             G5GameManager.instance.GameScore();
 
-            HitImage.gameObject.SetActive(true);
-            HitImage1.gameObject.SetActive(false);
+            HitImage.SetActive(true);
+            HitImage1.SetActive(false);
             m_image.gameObject.SetActive(false);
         }
     }

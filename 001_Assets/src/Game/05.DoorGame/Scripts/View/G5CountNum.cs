@@ -9,7 +9,7 @@ namespace DoorGame
     {
         public float countNum;
         public Image[] numberImage = new Image[4];
-        string strArray;
+        string digits;
 
         List<Sprite> numSpriteList = new List<Sprite>();
         void Start()
@@ -32,30 +32,29 @@ namespace DoorGame
                 countNum -= Time.deltaTime;
                 string countStr = countNum.ToString("#00.00", System.Globalization.CultureInfo.InvariantCulture);
                 string[] strSplit = countStr.Split('.');
-                string str1 = strSplit[0];
-                string str2 = strSplit[1];
-                string str4 = str1 + str2;
-                strArray = str4;
+                string wholePart = strSplit[0];
+                string fractionPart = strSplit[1];
+                digits = wholePart + fractionPart;
                 ShowNum();
             }
             else
             {
-                strArray = "0000";
+                digits = "0000";
                 ShowNum();
                 G5GameManager.instance.m_isStart = false;
             }
         }
         void ShowNum()
         {
-            for (int i = 0; i < strArray.Length; i++)
+            for (int i = 0; i < digits.Length; i++)
             {
 
-                char str = strArray[i];
-                string str1 = str.ToString();
-                if (strArray.Length <= 4)
+                char digitChar = digits[i];
+                string digitText = digitChar.ToString();
+                if (digits.Length <= 4)
                 {
-                    int intStr1 = int.Parse(str1);
-                    numberImage[i].sprite = numSpriteList[intStr1];
+                    int digit = int.Parse(digitText);
+                    numberImage[i].sprite = numSpriteList[digit];
                 }
             }
         }
