@@ -90,8 +90,7 @@ public class BabyGrid : MonoBehaviour {
             yield return new WaitForSeconds(m_G7BabyAniOnce.m_BabyAniDic[_type].m_AniTime);
             m_BabyMaterial.mainTexture = m_BabyAniTextureDic[_type][m_AniIndex];
             m_AniIndex++;
-            bool _isOver = CheckBabyType(_type);
-            if(!_isOver)
+            if(!CheckBabyType(_type))
             {
                 StartPlayAni();
             }

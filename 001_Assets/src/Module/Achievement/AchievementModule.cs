@@ -69,7 +69,7 @@ public class AchievementModule : GameModule
     /// <summary>
     /// 处理成就数据
     /// </summary>
-    public void OnAchievementHandle(int archid, int score)
+    public void OnAchievementHandle(int archid, int count)
     {
         if (!m_personalAchievementDic.ContainsKey(archid))
         {
@@ -80,16 +80,16 @@ public class AchievementModule : GameModule
         {
             return;
         }
-        pai.m_count = pai.m_count + score;
+        pai.m_count = pai.m_count + count;
         if (pai.m_count >= m_gameAchievementDic[archid].m_count)
         {
             pai.m_isUnlock = true;
             CreateArchMoveWindow(m_gameAchievementDic[archid].m_name, m_gameAchievementDic[archid].m_icon);
             pai.SetGetArchDate();
 
-            Dictionary<string, object> datade = new Dictionary<string, object>();
-            datade.Add("GetAchieve", archid.ToString());
-            TakingDataManage.OnEvent("GetAchieve", datade);
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            parameters.Add("GetAchieve", archid.ToString());
+            TakingDataManage.OnEvent("GetAchieve", parameters);
         }
         SavePersonalAchieveXml(pai);
     }
@@ -101,8 +101,8 @@ public class AchievementModule : GameModule
     {
         string xmlPath = PathManager.Getpath(xmlName.personalAchievementInfo, PathEnum.PerpetualTXT);
         XmlDocument doc = XMLManager.GetDocment(xmlName.personalAchievementInfo, PathEnum.PerpetualTXT);
-        XmlNode rockNode = doc.SelectSingleNode("root");
-        XmlNodeList clueList = rockNode.ChildNodes;
+        XmlNode rootNode = doc.SelectSingleNode("root");
+        XmlNodeList clueList = rootNode.ChildNodes;
         foreach (XmlElement clueNode in clueList)
         {
             if (clueNode.GetAttribute("id") == cP.m_id.ToString())
@@ -116,11 +116,11 @@ public class AchievementModule : GameModule
                     clueNode.SetAttribute("isUnlock", "1");
 
                 }
-                rockNode.AppendChild(clueNode);
+                rootNode.AppendChild(clueNode);
 
             }
         }
-        doc.AppendChild(rockNode);
+        doc.AppendChild(rootNode);
         doc.Save(xmlPath);
     }
 
@@ -155,18 +155,18 @@ public class AchievementModule : GameModule
         m_personalAchievementDic.Add(pai.m_id, pai);
         string xmlPath = PathManager.Getpath(xmlName.personalAchievementInfo, PathEnum.PerpetualTXT);
         XmlDocument doc = XMLManager.GetDocment(xmlName.personalAchievementInfo, PathEnum.PerpetualTXT);
-        XmlNode rockNode = doc.SelectSingleNode("root");
+        XmlNode rootNode = doc.SelectSingleNode("root");
 
-        XmlElement cloudNode = doc.CreateElement("clue");
-        cloudNode.SetAttribute("id", archID.ToString());
-        cloudNode.SetAttribute("year", "0");
-        cloudNode.SetAttribute("month", "0");
-        cloudNode.SetAttribute("day", "0");
-        cloudNode.SetAttribute("count", "0");
-        cloudNode.SetAttribute("isUnlock", "0");
-        rockNode.AppendChild(cloudNode);
+        XmlElement clueNode = doc.CreateElement("clue");
+        clueNode.SetAttribute("id", archID.ToString());
+        clueNode.SetAttribute("year", "0");
+        clueNode.SetAttribute("month", "0");
+        clueNode.SetAttribute("day", "0");
+        clueNode.SetAttribute("count", "0");
+        clueNode.SetAttribute("isUnlock", "0");
+        rootNode.AppendChild(clueNode);
 
-        doc.AppendChild(rockNode);
+        doc.AppendChild(rootNode);
         doc.Save(xmlPath);
     }
 

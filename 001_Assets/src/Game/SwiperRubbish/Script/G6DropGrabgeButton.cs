@@ -37,6 +37,6 @@ public class G6DropGrabgeButton : MonoBehaviour
         GameObject _newGarbage = Instantiate(Resources.Load<GameObject>("Game_06/Sprite/" + _type), m_GarbageBoxParent);
         _newGarbage.transform.localPosition = m_GrabgeButtonList[(int)_type].transform.localPosition + new Vector3(0f, 0f, -100f);
         Texture _tempTexture = _newGarbage.GetComponent<Renderer>().material.mainTexture;
-        _newGarbage.transform.localScale = new Vector3(_tempTexture.width / 1f, _tempTexture.height / 1f, 1f);
+        _newGarbage.transform.localScale = new Vector3(_tempTexture.width, _tempTexture.height, 1f);
     }
 }

@@ -132,8 +132,8 @@ public class G4NpcManager : MonoBehaviour
     private void ShowPunishment(RectTransform npcPoint, int index)
     {
 
-        GameObject entertainment = Instantiate(DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_04, DataTpye.Prefabs, "EffectPoint")));
-        entertainment.GetComponent<G4Props>().Init(npcPoint, index);
+        GameObject effectPoint = Instantiate(DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_04, DataTpye.Prefabs, "EffectPoint")));
+        effectPoint.GetComponent<G4Props>().Init(npcPoint, index);
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ public class G4NpcManager : MonoBehaviour
         StopAllCoroutines();
         for (int i = 0; i < m_npcList.Count; i++)
         {
-            m_npcList[i].GetComponent<G4NpcController>().StopAllCountDown();
+            m_npcList[i].StopAllCountDown();
         }
     }
 

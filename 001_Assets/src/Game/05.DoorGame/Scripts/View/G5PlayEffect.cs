@@ -8,8 +8,7 @@ public class G5PlayEffect : MonoBehaviour
 
     public void Init()
     {
-        GameObject obj = GameObject.Instantiate(g5Effect,transform.position,transform.rotation);
-        m_ef = obj;
+        m_ef = GameObject.Instantiate(g5Effect,transform.position,transform.rotation);
         m_ef.transform.parent = gameObject.transform;
         m_ef.transform.SetAsLastSibling();
         m_ef.SetActive(false);

@@ -24,12 +24,12 @@ public class G6DrapGameModule : GameModule
     void LoadData()
     {
     }
-    public G6DrapLevelOnce GetG6DrapOnceByID(int _index)
+    public G6DrapLevelOnce GetG6DrapOnceByID(int _id)
     {
         Dictionary<int, G6DrapLevelOnce>.Enumerator m_enum = m_G6DrapLevelOnceDic.GetEnumerator();
         while (m_enum.MoveNext())
         {
-            if (_index == m_enum.Current.Key)
+            if (_id == m_enum.Current.Key)
             {
                 return m_enum.Current.Value;
             }
