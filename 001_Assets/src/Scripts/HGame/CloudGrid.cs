@@ -28,8 +28,7 @@ public class CloudGrid : MonoBehaviour
 
         for (int i = 0; i < m_mapButtonList.Count; i++)
         {
-            int m_ButtonIndex = i;
-            MapLevelButtonGrid m_MlevelButton = m_mapButtonList[m_ButtonIndex].gameObject.GetComponent<MapLevelButtonGrid>();
+            MapLevelButtonGrid m_MlevelButton = m_mapButtonList[i].gameObject.GetComponent<MapLevelButtonGrid>();
             m_MapLevelButtonGridList.Add(m_MlevelButton);
         }
         
@@ -40,8 +39,7 @@ public class CloudGrid : MonoBehaviour
     {
         for (int i = 0; i < m_CloudOnce.Count; i++)
         {
-            int m_OnceIndex = i;
-            m_CloudOnce[m_OnceIndex].LeaveCloudOnce();
+            m_CloudOnce[i].LeaveCloudOnce();
         }
     }
 }

@@ -114,8 +114,7 @@ public class CloudOnce : MonoBehaviour
 
                 for (int i = 0; i < m_MapLevelButtonGridList.Count; i++)
                 {
-                    int m_ListIndex = i;
-                    m_MapLevelButtonGridList[m_ListIndex].UnLockButton();
+                    m_MapLevelButtonGridList[i].UnLockButton();
                 }
             }
         }

@@ -38,8 +38,7 @@ public class MapGrid : MonoBehaviour
         UnityEngine.Object m_sprite = Resources.Load("ui/Sprites/Map/" + _once.m_MapSprite, typeof(Sprite));
         if (m_sprite != null)
         {
-            Sprite m_mapSprite = Instantiate(m_sprite) as Sprite;
-            m_MapImage.sprite = m_mapSprite;
+            m_MapImage.sprite = Instantiate(m_sprite) as Sprite;
             Vector2 m_ImageSize = new Vector2(m_MapImage.sprite.texture.width, m_MapImage.sprite.texture.height);
             m_MapImage.GetComponent<RectTransform>().sizeDelta = m_ImageSize;
         }

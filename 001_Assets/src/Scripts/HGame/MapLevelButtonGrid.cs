@@ -34,9 +34,7 @@ public class MapLevelButtonGrid : MonoBehaviour
 
         Object m_LevelButtonObject = Resources.Load("ui/Sprites/Map/" + _spriteString, typeof(Sprite));
 
-        Sprite m_sprite = Instantiate(m_LevelButtonObject) as Sprite;
-
-        m_LevelButtonSprite = m_sprite;
+        m_LevelButtonSprite = Instantiate(m_LevelButtonObject) as Sprite;
 
         Vector2 m_SpriteSize = new Vector2(m_LevelButtonSprite.texture.width, m_LevelButtonSprite.texture.height);
 
@@ -59,10 +57,9 @@ public class MapLevelButtonGrid : MonoBehaviour
 
         for (int i = 0; i < m_StarNumber; i++)
         {
-            Object m_sprite1 = Resources.Load("ui/Sprites/Map/huangxingxing", typeof(Sprite));
+            Object m_StarObject = Resources.Load("ui/Sprites/Map/huangxingxing", typeof(Sprite));
 
-            Sprite m_star = Instantiate(m_sprite1) as Sprite;
-            m_StarList[i].sprite = m_star;
+            m_StarList[i].sprite = Instantiate(m_StarObject) as Sprite;
         }
 
 

@@ -38,9 +38,9 @@ public class MapModule : GameModule
     /// </summary>
     public void LoadMapData()
     {
-        TextAsset da = (TextAsset)ResourceManager.Load<TextAsset>(xmlName.m_MapInfo, PathEnum.configureTXT);
+        TextAsset mapInfoText = ResourceManager.Load<TextAsset>(xmlName.m_MapInfo, PathEnum.configureTXT);
         XmlDocument mDoc = new XmlDocument();
-        mDoc.Load(new System.IO.StringReader(da.text));
+        mDoc.Load(new System.IO.StringReader(mapInfoText.text));
 
         //得到第一个节点 <MapInfos>
         XmlNodeList allnodes = mDoc.FirstChild.ChildNodes;
@@ -62,13 +62,13 @@ public class MapModule : GameModule
                 tempDifficultlist.Add(data);
             }
             string mapSprite = item.GetAttribute("MapSprite");
-            List<string> mapvector = item.GetAttribute("MapPos").Split(';').ToList();
-            List<float> MapVector = new List<float>();
-            for (int i = 0; i < mapvector.Count; i++)
+            List<string> mapPosTexts = item.GetAttribute("MapPos").Split(';').ToList();
+            List<float> mapPosValues = new List<float>();
+            for (int i = 0; i < mapPosTexts.Count; i++)
             {
-                MapVector.Add(float.Parse(mapvector[i]));
+                mapPosValues.Add(float.Parse(mapPosTexts[i]));
             }
-            Vector2 TempVector = new Vector2(MapVector[0], MapVector[1]);
+            Vector2 TempVector = new Vector2(mapPosValues[0], mapPosValues[1]);
 
             MapInfoOnce mapInfo = new MapInfoOnce(index, tempDifficultlist, mapSprite, TempVector);
             m_MapInfoOnceList.Add(index, mapInfo);
@@ -117,12 +117,12 @@ public class MapInfoOnce
     public List<LevelDifficultOnce> m_LeveDifficultList = new List<LevelDifficultOnce>();
     // 地图位置
     public Vector2 m_MapPostion = Vector2.zero;
-    public MapInfoOnce(int _index,List<LevelDifficultOnce> _difficultlist,string _sprite,Vector2 _vector3)
+    public MapInfoOnce(int _index,List<LevelDifficultOnce> _difficultlist,string _sprite,Vector2 _position)
     {
         m_MapID = _index;
         m_LeveDifficultList = _difficultlist;
         m_MapSprite = _sprite;
-        m_MapPostion = _vector3;
+        m_MapPostion = _position;
 
     }
 }
@@ -144,13 +144,13 @@ public class LevelDifficultOnce
     public Vector2 m_LevelButtonPos = Vector2.zero;
 
 
-    public LevelDifficultOnce(int _levelId, LevelMenuInfo _info, int _difficultId, string _sprite, Vector2 _vector3)
+    public LevelDifficultOnce(int _levelId, LevelMenuInfo _info, int _difficultId, string _sprite, Vector2 _position)
     {
         m_LevelID = _levelId;
         m_LevelMenuInfo = _info;
         m_LevelDifficultID = _difficultId;
         m_LevelButtonSprite = _sprite;
-        m_LevelButtonPos = _vector3;
+        m_LevelButtonPos = _position;
 
     }
 

@@ -47,8 +47,7 @@ public class MapWinodw : UIWindow
         int num = 0;
         for (int i = 0; i < m_MapModule.GetDatalength(); i++)
         {
-            int index = i;
-            num += m_StarMapModule.GetAreaAllStarByID(index);
+            num += m_StarMapModule.GetAreaAllStarByID(i);
         }
         m_StarNUmberText.text = num.ToString()+"/45";
         for (int j = m_MapModule.GetDatalength()-1; j >= 0; j--)
@@ -63,7 +62,7 @@ public class MapWinodw : UIWindow
             // 初始化Grid
             mg.InitMapGrid(index, mo);
 
-            int k = mo.m_MapID;
+            int mapID = mo.m_MapID;
             //获取该地图解锁状态
             bool UnLock = m_StarMapModule.GetMapUnLockByID(mo.m_MapID);
 
@@ -83,9 +82,9 @@ public class MapWinodw : UIWindow
                 // 获取数据
                 StarMapModule starMapModule = GameModuleManager.getInstance().GetModule<StarMapModule>();
                 //获取MapID以及levelID获取星数
-                int StarNumber = starMapModule.GetLevelStarByIDID(k, mo.m_LeveDifficultList[n].m_LevelMenuInfo.levelID);
+                int StarNumber = starMapModule.GetLevelStarByIDID(mapID, mo.m_LeveDifficultList[n].m_LevelMenuInfo.levelID);
 
-                ChangeLevelButtonCacheData ButtonCacheData = new ChangeLevelButtonCacheData(k, difficultid, mo.m_LeveDifficultList[n].m_LevelMenuInfo);
+                ChangeLevelButtonCacheData ButtonCacheData = new ChangeLevelButtonCacheData(mapID, difficultid, mo.m_LeveDifficultList[n].m_LevelMenuInfo);
                 //初始化按钮
                 Mlbg.InitLevelButton(temp, sprite, StarNumber,UnLock);
                 Button temMapButton = MapLevelButton.GetComponent<Button>();

@@ -162,9 +162,7 @@ namespace DropGame
         //初始化
         public void InitStar()
         {
-            int m_TolScore = m_DifficultInfo.m_TotalScore;
-            List<int> m_StarList = m_DifficultInfo.m_DifficultScoreList;
-            m_StarWindow.InitStarWindow(m_TolScore,m_StarList, m_DifficultInfo.m_AreaID, m_DifficultInfo.m_LevelID);
+            m_StarWindow.InitStarWindow(m_DifficultInfo.m_TotalScore,m_DifficultInfo.m_DifficultScoreList, m_DifficultInfo.m_AreaID, m_DifficultInfo.m_LevelID);
         }
 
         //初始化关卡
@@ -423,9 +421,9 @@ namespace DropGame
         }
 
         //修改无限时间状态
-        void ChangeInfinityTimeStatus(bool b)
+        void ChangeInfinityTimeStatus(bool isInfinityTime)
         {
-            if (b)
+            if (isInfinityTime)
             {
                 SoundManager.Instance().PlaySound(SoundType.g2_infinityBg);
             }
@@ -434,9 +432,9 @@ namespace DropGame
                 SoundManager.Instance().PlaySound(SoundType.g2_normalBg);
             }
 
-            m_infinityTimeEffect.SetActive(b);
+            m_infinityTimeEffect.SetActive(isInfinityTime);
 
-            if (b)
+            if (isInfinityTime)
             {
                 if (m_nowLevelData.m_isInfinityTimeRunOnce)
                 {
@@ -516,8 +514,7 @@ namespace DropGame
             m_freeNpcList.Remove(index);
 
 
-            NpcItem tp = GetItemById(index);
-            return tp;
+            return GetItemById(index);
         } 
 
         public void AddNewFreeNpc(NpcStatus status ,int id)
@@ -591,7 +588,7 @@ namespace DropGame
 
             m_GameScore += _score;
 
-            m_StarWindow.GetComponent<StarWindow>().ScoreSliderEvent(m_GameScore);
+            m_StarWindow.ScoreSliderEvent(m_GameScore);
             m_GameScoreWindow.DisplayScore(m_GameScore);
 
             if( m_GameScore >= m_DifficultInfo.m_TotalScore && Consts.IS_MAPTYPE)

@@ -30,8 +30,8 @@ public class NPCFakeAction : AllState
 
 	//幅图动作改变后切换idle或者realAction
 	public void ChangeAction(){
-		float waitTime = new System.Random().Next(0, 100);
-		if (waitTime <= Level01Consts.FTR_CHANCE)
+		float chance = new System.Random().Next(0, 100);
+		if (chance <= Level01Consts.FTR_CHANCE)
 		{
 			ExecuteChangeHadle(new NPCMessage(NPCMessageEnum.changeState, 1));
 			npcController.ChangeCurrentState(npcController.getNPCRealAction());

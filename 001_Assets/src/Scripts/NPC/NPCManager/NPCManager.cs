@@ -43,7 +43,7 @@ public class NPCManager : MonoBehaviour {
 	public GameObject m_fireEffect;
 
 	private float nextRefreshTimes;  //下一个刷新时间
-	private bool flag;  //判断开启游戏
+	private bool isGameRunning;  //判断开启游戏
 
 	private float gameTime;   //游戏持续时间
 
@@ -71,7 +71,7 @@ public class NPCManager : MonoBehaviour {
 		m_G1GameModule = new G1GameModule();  //初始化游戏难度模块
 		m_G1GameModule.InitModule();
 		
-		flag = false;
+		isGameRunning = false;
 		catchWolf = 0;  //初始化 
 		m_levelManager = levelManager;  //保存父类
 		ChooseDifficult(m_NowNpcIndex);  //选择难度
@@ -80,8 +80,7 @@ public class NPCManager : MonoBehaviour {
 
 		//初始化进度条上的星星
 		m_TotleScore = curGameInfo.m_TotalScore;
-		List<int> m_scoreList = curGameInfo.m_DifficultScoreList;
-		m_StarWindow.GetComponent<StarWindow>().InitStarWindow(m_TotleScore, m_scoreList, curGameInfo.m_AreaID,curGameInfo.m_LevelID);
+		m_StarWindow.GetComponent<StarWindow>().InitStarWindow(m_TotleScore, curGameInfo.m_DifficultScoreList, curGameInfo.m_AreaID,curGameInfo.m_LevelID);
 		m_IllimitedStar.InitIllimitedStar();
 	}
 
@@ -113,7 +112,7 @@ public class NPCManager : MonoBehaviour {
 	}
 
 	public void gameOver(){
-		flag = false;
+		isGameRunning = false;
 		StopPlayerAction(null);  //所有NPC各归位一次
 
 		if (m_levelManager.scoreModule.getCurrentScore() >= curGameInfo.m_DifficultScoreList[0] && Consts.IS_MAPTYPE){
@@ -158,7 +157,7 @@ public class NPCManager : MonoBehaviour {
 
 
 		yield return new WaitForSeconds(1f);
-		flag = true; //当开始时开启游戏
+		isGameRunning = true; //当开始时开启游戏
 	}
 
 
@@ -167,26 +166,26 @@ public class NPCManager : MonoBehaviour {
 
 		//生成npc
 		for (int i = m_CacheNpcListCount; i < m_CacheNpcListCount + _npcNumber; i++){
-			GameObject instantiate = GameObject.Instantiate(DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_01, DataTpye.Prefabs, "NPC")));
+			GameObject npcObj = GameObject.Instantiate(DynamicResources.Load<GameObject>(new DynamicData(GameType.Game_01, DataTpye.Prefabs, "NPC")));
 
 			//挂在父类下面
-			instantiate.transform.SetParent(npcPos[i].transform);
+			npcObj.transform.SetParent(npcPos[i].transform);
 
 			//设置方向 -1：向左， 1：向右
-			instantiate.GetComponent<RectTransform>().localScale = (i%2 == 0? new Vector3(-1f, 1, 1):Vector3.one);
+			npcObj.GetComponent<RectTransform>().localScale = (i%2 == 0? new Vector3(-1f, 1, 1):Vector3.one);
 
 			//重置坐标
-			instantiate.transform.localPosition = Vector3.zero; //初始化
+			npcObj.transform.localPosition = Vector3.zero; //初始化
 			
 			//给Controller赋予参数和管理类
 			GetRandomID();
-			instantiate.GetComponent<NPCController>().Init(m_currentNpcID, this, ProcessNPCMessage);
+			npcObj.GetComponent<NPCController>().Init(m_currentNpcID, this, ProcessNPCMessage);
 
 			if (isMaximalTime){
-				instantiate.GetComponent<NPCController>().ExecuteSetMaximalState(true);
+				npcObj.GetComponent<NPCController>().ExecuteSetMaximalState(true);
 			}
 
-			npclist.Add(instantiate); //将当前NPC添加管理类
+			npclist.Add(npcObj); //将当前NPC添加管理类
 			
 		}
 
@@ -198,7 +197,7 @@ public class NPCManager : MonoBehaviour {
 	private void FixedUpdate(){
 		float delta = Time.deltaTime;
 		//判断游戏是否开始
-		if (!flag){
+		if (!isGameRunning){
 			return;
 		}
 
@@ -264,15 +263,15 @@ public class NPCManager : MonoBehaviour {
 	//随机挑选NPC
 	int m_currentNpcID;
 	private void GetRandomID(){
-		int m_RemoteID = UnityEngine.Random.Range(1, 8);
+		int randomID = UnityEngine.Random.Range(1, 8);
 		
-		if (m_npcIDlist.IndexOf(m_RemoteID) >= 0){
+		if (m_npcIDlist.IndexOf(randomID) >= 0){
 			//重新获取
 			GetRandomID();
 		}else{
 			//获取成功
-			m_currentNpcID = m_RemoteID;
-			m_npcIDlist.Add(m_RemoteID);
+			m_currentNpcID = randomID;
+			m_npcIDlist.Add(randomID);
 		}
 	}
 
@@ -295,8 +294,8 @@ public class NPCManager : MonoBehaviour {
 		if (this.npcWeight > this.npclist.Count - this.existsNum //已经出场的NPC必须大于ecxitNum
 			&& this.currentNpcNum + this.npclist.Count - this.npcWeight <maxNPCNum)//已经出场的NPC个数加上没有出场的NPC个数必须小于最大NPC个数
 		{
-			float m_Remote = UnityEngine.Random.Range(0, 100);
-			if (m_Remote <= Level01Consts.REAL_CHANCE)
+			float chance = UnityEngine.Random.Range(0, 100);
+			if (chance <= Level01Consts.REAL_CHANCE)
 			{    
 				//生成真实动作
 				CheckChangeState(NPCStateEnum.real);

@@ -68,8 +68,8 @@ public class AudioController : MonoBehaviour
     }
     void ChangeButtonStatus()
     {
-        Object prefab = null;
-        Sprite objNew = null;
+        Object spriteAsset = null;
+        Sprite sprite = null;
         string stringPathLabel = "yinliang";
 
         if (m_ButtonType == 0) { stringPathLabel = "yinliang"; }
@@ -77,14 +77,14 @@ public class AudioController : MonoBehaviour
         switch (m_ButtonStatus)
         {
             case -1:
-                prefab = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_kaiguan", typeof(Sprite)); //kai
-                objNew = prefab as Sprite;
-                m_btn.transform.GetComponent<Image>().sprite = objNew;
+                spriteAsset = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_kaiguan", typeof(Sprite)); //kai
+                sprite = spriteAsset as Sprite;
+                m_btn.transform.GetComponent<Image>().sprite = sprite;
                 break;
             case 1:
-                prefab = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_guan", typeof(Sprite));//guan
-                objNew = prefab as Sprite;
-                m_btn.transform.GetComponent<Image>().sprite = objNew;
+                spriteAsset = Resources.Load("ui/Sprites/Setting/"+ stringPathLabel + "_guan", typeof(Sprite));//guan
+                sprite = spriteAsset as Sprite;
+                m_btn.transform.GetComponent<Image>().sprite = sprite;
                 break;
             default:
                 break;

@@ -132,9 +132,9 @@ public class SetWindow : MonoBehaviour
     #region Unregist
     private void OnDestroy()
     {
-        TimeSpan end = System.DateTime.Now - m_startTime;
+        TimeSpan playTime = System.DateTime.Now - m_startTime;
         Dictionary<string, object> parameters = new Dictionary<string, object>();
-        parameters.Add("GameTime_" + SceneManager.GetActiveScene().name, end.TotalSeconds.ToString());
+        parameters.Add("GameTime_" + SceneManager.GetActiveScene().name, playTime.TotalSeconds.ToString());
         TakingDataManage.OnEvent("GameTime_" + SceneManager.GetActiveScene().name, parameters);
         m_set_Btn.onClick.RemoveListener(OnSetButtonClick);
         m_home_Btn.onClick.RemoveListener(OnHomeButtonClick);
